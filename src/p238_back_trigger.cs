@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Hammer toggle. The static p238_trigger records whether the hammer is cocked and is also set by
+/// the reload and trigger scripts.
+/// </summary>
+public class p238_back_trigger : MonoBehaviour
+{
+	public static bool p238_trigger = false;
+
+	public AudioClip GUN_COCK;
+
+	private Animation bta;
+
+	private void Start()
+	{
+		p238_back_trigger.p238_trigger = false;
+	}
+
+	private void OnEnable()
+	{
+		GameObject gameObject = GameObject.Find("p238_028_back_trigger");
+		this.bta = gameObject.GetComponent<Animation>();
+	}
+
+	public void b_trig_back()
+	{
+		this.bta["p238_back_trigger_back"].normalizedTime = 0f;
+		this.bta["p238_back_trigger_back"].speed = 1f;
+		this.bta.CrossFade("p238_back_trigger_back");
+	}
+
+	public void b_trig_fwd()
+	{
+		// Forward is the "back" clip played in reverse from its end, so both directions share one
+		// clip.
+		this.bta["p238_back_trigger_back"].normalizedTime = 1f;
+		this.bta["p238_back_trigger_back"].speed = -1f;
+		this.bta.CrossFade("p238_back_trigger_back");
+	}
+
+	public void b_trig_fwdX4()
+	{
+		this.bta["p238_back_trigger_back"].normalizedTime = 1f;
+		// Four times speed for the quick hammer drop when the trigger fires.
+		this.bta["p238_back_trigger_back"].speed = -4f;
+		this.bta.CrossFade("p238_back_trigger_back");
+	}
+
+	private void OnMouseDown()
+	{
+		GameObject gameObject = GameObject.Find("p238_028_back_trigger");
+		AudioSource component = gameObject.GetComponent<AudioSource>();
+		// The hammer can only be toggled by hand while the slide is not held back.
+		if (!p238_reload_script.p238_reloaded)
+		{
+			if (!p238_back_trigger.p238_trigger)
+			{
+				p238_back_trigger.p238_trigger = true;
+				this.b_trig_back();
+				component.PlayOneShot(this.GUN_COCK);
+			}
+			else
+			{
+				if (!p238_back_trigger.p238_trigger)
+				{
+					return;
+				}
+				p238_back_trigger.p238_trigger = false;
+				this.b_trig_fwd();
+				component.PlayOneShot(this.GUN_COCK);
+			}
+		}
+	}
+}
