@@ -36,6 +36,15 @@ public class LevelAsyncLoading : MonoBehaviour
         }
     }
 
+    void Update()
+    {
+        // Level 1 loads once the level data is ready: downloaded, timed out, or not waited for.
+        if (!waitForXML || xmlDownloaded)
+        {
+            Application.LoadLevel(1);
+        }
+    }
+
     IEnumerator DownloadXML()
     {
         string xmlUrl = "https://ia601507.us.archive.org/18/items/LevelInfo50LVLS/LevelInfo50LVLS.xml";

@@ -164,8 +164,8 @@ public class p238_trigger : MonoBehaviour
 			GameObject.Find("p238_028_back_trigger").SendMessage("b_trig_back");
 			p238_back_trigger.p238_trigger = true;
 			GameObject gameObject = GameObject.Find("p238_gui_bullets");
-			p238_bullets p238_bullets = (p238_bullets)gameObject.GetComponent(typeof(p238_bullets));
-			p238_bullets.dec_bulets_p238();
+			p238_bullets bullets = (p238_bullets)gameObject.GetComponent(typeof(p238_bullets));
+			bullets.dec_bulets_p238();
 		}
 		this.opalio_cekaj = false;
 	}

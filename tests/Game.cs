@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the player as a user would: a short script in, the printed lines out. The engine and the
+/// game's statics are one world, so each run starts them afresh, with empty PlayerPrefs (or the
+/// given "type key value" lines).
+/// </summary>
+static class Game
+{
+    static readonly (FieldInfo field, object value)[] initial = typeof(LevelManagerScript).Assembly.GetTypes()
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
+
+    public static string[] Play(string script, params string[] prefs)
+    {
+        foreach (var (field, value) in initial) field.SetValue(null, value);
+        string file = Path.GetTempFileName();
+        File.WriteAllLines(file, prefs.Select(p => string.Join("\t", p.Split(' ', 3))));
+        Environment.SetEnvironmentVariable("PLAYERPREFS", file);
+        try { return Player.Play(script).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray(); }
+        finally { Environment.SetEnvironmentVariable("PLAYERPREFS", null); File.Delete(file); }
+    }
+
+    /// <summary>The lines that start with prefix, in order.</summary>
+    public static string[] Lines(this string[] output, string prefix) => output.Where(l => l.StartsWith(prefix)).ToArray();
+}
