@@ -53,15 +53,4 @@ public static partial class Scenes
 
         Part("lock", master, -3, 0, "locked_auto", "auto_locked").AddComponent<lock_script_556>().cock = Sound("cock");
     }
-
-    static void M40() { MainCamera(); }
-    static void Thompson() { MainCamera(); }
-    static void Xm8() { MainCamera(); }
-    static void P238() { MainCamera(); }
-    static void P226() { MainCamera(); }
-    static void Kriss() { MainCamera(); }
-    static void G36c() { MainCamera(); }
-    static void Flintlock() { MainCamera(); }
-    static void M203() { MainCamera(); }
-    static void Vulcan() { MainCamera(); }
 }
