@@ -134,7 +134,7 @@ public static class Player
 
     static void Call(GameObject go, string method, string arg)
     {
-        foreach (var c in go.GetComponents<Component>())
+        foreach (var c in go.GetComponents<Component>().Cast<object>().Append(go))
         {
             var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             if (m == null) continue;
