@@ -302,7 +302,7 @@ namespace UnityEngine
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {
-            if (WWW.pending > 0) System.Threading.Thread.Sleep(16);   // a download runs in real time
+            if (coroutines.Any(c => c.wait is WWW w && !w.isDone)) System.Threading.Thread.Sleep(16);   // a download runs in real time
             foreach (var mb in behaviours.ToArray())
                 if (!mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
                 {

@@ -79,7 +79,6 @@ namespace UnityEngine
     /// <summary>A real HTTP GET. WWW_HOST=http://127.0.0.1:PORT sends it to that host with the URL's own path.</summary>
     public sealed class WWW
     {
-        internal static int pending;
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task<string> task;
 
@@ -87,19 +86,14 @@ namespace UnityEngine
         {
             string host = Environment.GetEnvironmentVariable("WWW_HOST");
             if (string.IsNullOrEmpty(host)) { task = Task.FromException<string>(new HttpRequestException("Cannot resolve destination host")); return; }
-            System.Threading.Interlocked.Increment(ref pending);
             task = Get(host.TrimEnd('/') + new Uri(url).PathAndQuery);
         }
 
         async Task<string> Get(string uri)
         {
-            try
-            {
-                var r = await client.GetAsync(uri).ConfigureAwait(false);
-                if (!r.IsSuccessStatusCode) throw new HttpRequestException($"{(int)r.StatusCode} {r.ReasonPhrase}");
-                return await r.Content.ReadAsStringAsync().ConfigureAwait(false);
-            }
-            finally { System.Threading.Interlocked.Decrement(ref pending); }
+            var r = await client.GetAsync(uri).ConfigureAwait(false);
+            if (!r.IsSuccessStatusCode) throw new HttpRequestException($"{(int)r.StatusCode} {r.ReasonPhrase}");
+            return await r.Content.ReadAsStringAsync().ConfigureAwait(false);
         }
 
         public bool isDone => task.IsCompleted;
