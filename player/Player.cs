@@ -60,7 +60,7 @@ public static class Player
                     int index = Engine.SceneIndex(w[1]);
                     if (index < 0) throw new ArgumentException("no scene " + w[1]);
                     Application.LoadLevel(index);
-                    Frames(1);
+                    Frames(2);
                     break;
                 case "wait":
                     Frames((int)Math.Round(float.Parse(w[1], Inv) * 60));
