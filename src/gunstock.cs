@@ -114,7 +114,7 @@ public class gunstock : MonoBehaviour {
 		if( !m203_reload.anim_run && !granade_script.animRun)
 		{
 
-			// Right swipe unfolds; any other direction plays Locked.
+			// Right swipe unfolds, left swipe folds; any other direction plays Locked.
 			if( currentSwipe.x > 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f )
 			{
 				if ( drska == false) {
@@ -130,13 +130,7 @@ public class gunstock : MonoBehaviour {
 					}
 					gunstock_source.PlayOneShot(cock);
 				}
-			}else{
-				gunstock_source.PlayOneShot(Locked);
-			}
-			
-			// Left swipe folds. This check is separate, so a right swipe also plays Locked here
-			// and a non-horizontal swipe plays it twice.
-			if( currentSwipe.x < 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f )
+			}else if( currentSwipe.x < 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f )
 			{
 				if (drska == true) {
 					drska = false;

@@ -234,6 +234,7 @@ public class trigger_script_m203 : MonoBehaviour {
             GameObject granade_main = GameObject.Find("granade(Clone)");
             SpriteRenderer granade_renz = granade_main.GetComponent<SpriteRenderer>();
             granade_renz.enabled = false;
+            granade_main.SendMessage("UnistiME");
 
             fired = true;
 
