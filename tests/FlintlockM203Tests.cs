@@ -25,7 +25,7 @@ public class FlintlockM203Tests
         var o = Run(Flint + "show bullet(Clone)\n" + Ball + "show bullet(Clone)\n" + Ram + Cock + Pull + "show bullet(Clone)\nclick trigger\n");
         Assert.Equal(2, Count(o, "bullet(Clone): active=True position=(-2.83, -1.82, 0.00)"));
         Assert.Contains("[player] show bullet(Clone): no object bullet(Clone)", o);
-        Assert.Equal(new[] { "[text] txt_bullets_num: 0/1", "[text] txt_bullets_num: 1/1", "[text] txt_bullets_num: 0/1" }, o.Lines("[text]"));
+        Assert.Equal(new[] { "[text] txt_bullets_num: 0/1", "[text] txt_bullets_num: 1/1", "[text] txt_bullets_num: 0/1" }, o.Lines("[text] txt"));
         Assert.Equal(new[] { "[audio] bullet(Clone): Ball_In", "[audio] rod: Rod", "[audio] backtrigger: GUN_COCK", "[audio] trigger: GUN_FIRE",
             "[audio] trigger: Locked", "[audio] trigger: Locked", "[audio] trigger: Locked" }, o.Lines("[audio]"));
         Assert.Equal(new[] { "[particles] eff_pucaj", "[particles] eff_pucaj_2" }, o.Lines("[particles]"));
@@ -72,7 +72,7 @@ public class FlintlockM203Tests
         Assert.Equal(new[] { "ShellPart: active=True visible=True position=(-2.00, 0.00, 0.00)",
             "granade(Clone): active=True visible=True position=(3.21, -2.64, 0.00)",
             "ShellPart: active=True visible=False position=(-2.00, 0.00, 0.00)" }, o.Where(l => !l.StartsWith("[")));
-        Assert.Equal(new[] { "0/1", "1/1", "0/1", "1/1", "0/1" }, o.Lines("[text]").Select(l => l.Split(' ')[2]));
+        Assert.Equal(new[] { "0/1", "1/1", "0/1", "1/1", "0/1" }, o.Lines("[text] txt").Select(l => l.Split(' ')[2]));
         Assert.Equal("Tube_Open Grenade_In Tube_Close Grenade_Launch Grenade_Explode Tube_Open Grenade_In Tube_Close Grenade_Launch Grenade_Explode",
             string.Join(" ", o.Lines("[audio]").Select(l => l.Split(' ')[2])));
         Assert.Contains("[particles] eff_pucaj", o);
