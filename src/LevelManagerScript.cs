@@ -1836,9 +1836,8 @@ public class LevelManagerScript : MonoBehaviour {
 
             for (int i = 0; i < weapons.Length; i++)
             {
-                // This sums only as many levels as the currently loaded class has, so other
-                // classes with more levels are partly left out.
-                for (int j = 0; j < levels.Length; j++)
+                // Every level of the largest class is summed, whichever class is loaded.
+                for (int j = 0; j < Math.Max(GameModeSelection.pistolLevels.Length, Math.Max(GameModeSelection.rifleLevels.Length, GameModeSelection.sniperLevels.Length)); j++)
                 {
                     allScores += PlayerPrefs.GetFloat("bestScoreGun" + i + "level" + j);
                 }

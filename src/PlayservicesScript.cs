@@ -67,9 +67,8 @@ public class PlayservicesScript : MonoBehaviour {
 
     public void LogOut(){
 
-        // This builds a new enumerator and does not stop the one already running, so a pending
-        // update may still change the name and image.
-        StopCoroutine(UpdateProfilePicture());
+        // Stops the running profile update, so it cannot overwrite "Log In".
+        StopAllCoroutines();
         PlayGamesPlatform.Instance.SignOut();
         LogInButton.SetActive(true);
         LogOutButton.SetActive(false);

@@ -33,21 +33,19 @@ public class RotatingTargetManager : MonoBehaviour {
         
         while(true){
             
-            // This hard-coded limit lets up to four targets be counted, whatever maxTargets says.
-            if(activeTargets <= 3){
+            if(activeTargets < maxTargets){
 
-                    activeTargets += 1;
                     targetControl = Random.Range(0, targetsLength);
 
                     // If the chosen target is already up, one more random pick is made after half
-                    // a second, then the loop restarts. The count was already raised even if no
-                    // target is shown.
+                    // a second, then the loop restarts. Only a target raised is counted.
                     if(targets[targetControl].activeSelf){
 
                         yield return new WaitForSeconds(0.5f);
                         StartCoroutine(ActivateTarget());
                     break;
                 }
+                    activeTargets += 1;
                     targets[targetControl].SetActive(true);
             }
             yield return new WaitForSeconds(spawnTime);
@@ -62,6 +60,7 @@ public class RotatingTargetManager : MonoBehaviour {
             //Do nothing
         } else{
 
+            activeTargets += 1;
             targets[targetControl].SetActive(true);
         }
         yield return new WaitForSeconds(spawnTime);

@@ -78,8 +78,8 @@ public class RotatingTargetScript : MonoBehaviour {
 
             //Go Down.
             transform.parent.GetComponent<Animator>().Play("GoDown", 0, 0);
-            // The count has already been lowered here, so if the random countdown also fires the
-            // count can drop twice.
+            // The countdown is stopped, so the count drops only once.
+            StopAllCoroutines();
             StartCoroutine(DeactiateTarget());            
         }
     }
@@ -89,7 +89,6 @@ public class RotatingTargetScript : MonoBehaviour {
         //Wait for target to go down.
         yield return new WaitForSeconds(.75f);
         //When the target falls and the particles are produced, wait for it to destroy.
-        StopCoroutine(RandomDeactivation());
         // The parent is the object that is deactivated, which also disables this script and its
         // coroutines.
         transform.parent.gameObject.SetActive(false);
@@ -98,15 +97,12 @@ public class RotatingTargetScript : MonoBehaviour {
     //Generate a random amount of time to deactivate the target.
     IEnumerator RandomDeactivation(){
 
-        // The countdown can still fire after the target has been destroyed, because StopCoroutine
-        // with a new enumerator does not stop it.
         yield return new WaitForSeconds(randomTimeBeforeDeactivation);
         transform.parent.GetComponent<Animator>().Play("GoDown", 0, 0);
         LevelManagerScript.Instance.GetComponent<RotatingTargetManager>().activeTargets -= 1;
+        // A target going down is no longer hit down, so the count drops only once.
+        HP = 0;
 
-        // Calling stop on a newly made enumerator has no effect on a DeactiateTarget already
-        // running.
-        StopCoroutine(DeactiateTarget());
         StartCoroutine(DeactiateTarget());
     }
 }
