@@ -2297,8 +2297,9 @@ public class LevelManagerScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// The reward adds two shots to a finished round. The score arrays grow by 2 so that scoreCtrl,
-    /// which already equals the old length, can keep indexing without going out of range.
+    /// The reward adds two shots to a finished round. The score arrays grow by 2 and scoreCtrl
+    /// points at the first new row, also when the timer ended the round before the last shot, so
+    /// the bonus shots fill the last two rows.
     /// </summary>
     public void ClaimBonusAfterVideo()
     {
@@ -2308,6 +2309,7 @@ public class LevelManagerScript : MonoBehaviour {
         //to add 2 bullets
         Array.Resize(ref scores, scores.Length + 2);
         Array.Resize(ref hitOrMiss, hitOrMiss.Length + 2);
+        scoreCtrl = scores.Length - 2;
 
         numberOfBullets = 2;
 

@@ -57,6 +57,7 @@ public class RangeExtrasTests
         var shots = after.Lines("[text] scoreDisplay:").Select(Number).ToArray();
         Assert.Equal(2, shots.Length);
         Assert.Equal(shots.Sum(), Number(after.Lines("[text] roundOverCurrentScoreDisplay:").Last()), 2);
+        Assert.Equal(shots.Select(s => s.ToString("0.00", CultureInfo.InvariantCulture)), new[] { "Shot8", "Shot9" }.Select(n => after.Lines($"[text] {n}:").Last().Split('\t')[2]));
         Assert.Contains("int gun0unlocked 1", o);
         Assert.DoesNotContain(o, l => l.StartsWith("[error]"));
     }
