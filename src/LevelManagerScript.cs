@@ -377,6 +377,7 @@ public class LevelManagerScript : MonoBehaviour {
                 }
 				if (gameUI.activeSelf) {
 					gameUI.SetActive (false);
+					StopAllCoroutines (); // the round's timer, burst and recoil stop when it is left
 					selectPrecisionLevels.SetActive (true);
 					chooseWeaponMenu.SetActive (false);
 					precisionTarget.SetActive (false);
@@ -2002,6 +2003,7 @@ public class LevelManagerScript : MonoBehaviour {
                 //===main game UI===
                 //Hide gameUI
                 gameUI.SetActive(false);
+                StopAllCoroutines(); // the round's timer, burst and recoil stop when it is left
 
                 if (PlayerPrefs.GetInt("musicOn") == 0)
                 {
