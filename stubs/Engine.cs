@@ -44,7 +44,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) => scenes.Add((name, build));
         public static int SceneIndex(string name) => int.TryParse(name, out int i) ? i : scenes.FindIndex(s => s.name == name);
-        public static IEnumerable<string> SceneNames => scenes.Select(s => s.name);
 
         /// <summary>Clears the world, time, input, PlayerPrefs (re-read from PLAYERPREFS) and the seed.</summary>
         public static void Reset()

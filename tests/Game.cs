@@ -28,6 +28,17 @@ static class Game
         finally { Environment.SetEnvironmentVariable("PLAYERPREFS", null); File.Delete(file); }
     }
 
+    /// <summary>Runs more commands in the world the last Play left, and returns what they printed.</summary>
+    public static string[] Then(string script)
+    {
+        var previous = Engine.Out;
+        var output = new StringWriter();
+        Engine.Out = output;
+        try { Player.Run(new StringReader(script)); }
+        finally { Engine.Out = previous; }
+        return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
+    }
+
     /// <summary>The lines that start with prefix, in order.</summary>
     public static string[] Lines(this string[] output, string prefix) => output.Where(l => l.StartsWith(prefix)).ToArray();
 }

@@ -25,17 +25,6 @@ public class RangeExtrasTests
     static readonly string ThreeTimedFails = Round(1, 0, 10) + "wait 9\ncall LevelManager Replay\nwait 12\n" +
         "call LevelManager Replay\nsend GameModeSelection IzAS_statusRewardVideo ima\nwait 12\n";
 
-    /// <summary>Runs more commands in the world the last Game.Play left, returning what they print.</summary>
-    static string[] More(string script)
-    {
-        var previous = Engine.Out;
-        var output = new StringWriter();
-        Engine.Out = output;
-        try { Player.Run(new StringReader(script)); }
-        finally { Engine.Out = previous; }
-        return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
-    }
-
     static T Get<T>(string name) => Engine.AllObjects().Last(g => g.name == name).GetComponent<T>();
     static float Number(string line) => float.Parse(line.Substring(line.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture);
 
@@ -120,9 +109,9 @@ public class RangeExtrasTests
         Assert.Equal("[audio] LevelManager: NextButton", o.Last(l => l.StartsWith("[audio]")));
         var music = Get<UIScript>("UIScript").music;
         Assert.Equal(0f, music.volume);
-        More("call LevelManager BackButton\nwait 0.5");
+        Game.Then("call LevelManager BackButton\nwait 0.5");
         Assert.InRange(music.volume, 0.4f, 0.6f);
-        More("wait 1");
+        Game.Then("wait 1");
         Assert.Equal(1f, music.volume);
 
         var off = Game.Play(Round(3, 2, 0) + "key Space\nwait 1", "int vibrationOn 1");
@@ -160,7 +149,7 @@ public class RangeExtrasTests
         Assert.Equal("DefaultUserIcon", Get<RawImage>("settingsIcon").texture.name);
         Assert.Equal("DefaultUserIcon", Get<RawImage>("UserImg").texture.name);
 
-        o = More("call Playservices LogIn\nwait 1");
+        o = Game.Then("call Playservices LogIn\nwait 1");
         Assert.Contains("[text] UserName: Player", o);
     }
 
@@ -204,18 +193,18 @@ public class RangeExtrasTests
         string[] o = null;
         for (int i = hp - 1; i >= 0; i--)
         {
-            o = More("send Target ReduceHP");
+            o = Game.Then("send Target ReduceHP");
             if (i > 0) Assert.Equal(steps[i - 1], colour.color);
         }
         Assert.Equal(new[] { "[text] comboDisplay: 1", $"[text] scoreDisplay: {hp}", $"[anim] {first.name}: GoDown" },
             o.Where(l => l.StartsWith("[text]") || l.StartsWith("[anim]")));
-        More("wait 0.75");
+        Game.Then("wait 0.75");
         Assert.False(first.activeSelf);
 
         GameObject next;
-        while ((next = manager.targets.FirstOrDefault(t => t.activeSelf)) == null) More("wait 0.017");
+        while ((next = manager.targets.FirstOrDefault(t => t.activeSelf)) == null) Game.Then("wait 0.017");
         int frames = 1;
-        while (!More("wait 0.017").Contains($"[anim] {next.name}: GoDown")) frames++;
+        while (!Game.Then("wait 0.017").Contains($"[anim] {next.name}: GoDown")) frames++;
         Assert.InRange(frames / 60f, 3.9f, 7.1f);
     }
 
@@ -225,7 +214,7 @@ public class RangeExtrasTests
         Game.Play("");
         var manager = LevelManagerScript.Instance.GetComponent<RotatingTargetManager>();
         manager.maxTargets = 2;   // as the inspector may set it, below the four targets and the scene's 3
-        More("call LevelManager GenerateTargets");
+        Game.Then("call LevelManager GenerateTargets");
         var downAt = new int[manager.targets.Length];
         Array.Fill(downAt, -100);
         var lines = new System.Collections.Generic.List<string>();
@@ -235,7 +224,7 @@ public class RangeExtrasTests
             // 20 s untouched (the count fills up), 40 s of quick hits, then slow ones that land
             // late in a target's life, near its countdown.
             bool hit = f < 3600 ? f > 1200 && f % 40 == 0 : f % 170 == 0;
-            var o = More(hit ? "send Target ReduceHP" : "wait 0.017");
+            var o = Game.Then(hit ? "send Target ReduceHP" : "wait 0.017");
             lines.AddRange(o);
             for (int i = 0; i < downAt.Length; i++) if (o.Contains($"[anim] RotatingTarget{i + 1}: GoDown")) downAt[i] = f;
             int up = Enumerable.Range(0, downAt.Length).Count(i => manager.targets[i].activeSelf && f - downAt[i] >= 45);
@@ -257,7 +246,7 @@ public class RangeExtrasTests
 
         LevelManagerScript.Instance.ChangeComboAndScore(0, 0);   // a miss, as FireBullet's target branches report it
         Assert.Equal("0", Get<Text>("comboDisplay").text);
-        var after = More(string.Concat(Enumerable.Repeat("send Target ReduceHP\nwait 0.5\n", 6)));
+        var after = Game.Then(string.Concat(Enumerable.Repeat("send Target ReduceHP\nwait 0.5\n", 6)));
         Assert.Equal("[text] comboDisplay: 1", after.Lines("[text] comboDisplay:")[0]);
     }
 }

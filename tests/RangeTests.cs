@@ -26,17 +26,6 @@ public class RangeTests
 
     static void NoErrors(IEnumerable<string> output) => Assert.DoesNotContain(output, l => l.StartsWith("[error]") || l.StartsWith("[player]"));
 
-    /// <summary>Runs more commands in the world the last Game.Play left, and returns what they printed.</summary>
-    static string[] Then(string script)
-    {
-        var previous = Engine.Out;
-        var output = new StringWriter();
-        Engine.Out = output;
-        try { Player.Run(new StringReader(script)); }
-        finally { Engine.Out = previous; }
-        return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
-    }
-
     /// <summary>
     /// As a user aiming at the screen: once the gun is up, tilts the joystick until the barrel is
     /// (fx, fy) target half-widths off its centre (the gun moves 1/240 unit a frame per unit of
@@ -45,11 +34,11 @@ public class RangeTests
     static string[] Shoot(float fx, float fy = 0)
     {
         var lines = new List<string>();
-        for (int i = 0; i < 50 && Range.gunScript.reloading; i++) lines.AddRange(Then("wait 0.1\n"));
-        lines.AddRange(Then("wait 0.1\n"));   // the risen gun is brought within its bounds
+        for (int i = 0; i < 50 && Range.gunScript.reloading; i++) lines.AddRange(Game.Then("wait 0.1\n"));
+        lines.AddRange(Game.Then("wait 0.1\n"));   // the risen gun is brought within its bounds
         Vector3 barrel = Range.gunScript.gunBarrel.transform.position, target = Range.precisionTarget.transform.position;
         float e = Range.precisionTarget.GetComponent<BoxCollider2D>().bounds.extents.x;
-        lines.AddRange(Then(Stick("Horizontal", target.x + fx * e - barrel.x) + Stick("Vertical", target.y + fy * e - barrel.y) + "key Space\nwait 0.3\n"));
+        lines.AddRange(Game.Then(Stick("Horizontal", target.x + fx * e - barrel.x) + Stick("Vertical", target.y + fy * e - barrel.y) + "key Space\nwait 0.3\n"));
         return lines.ToArray();
     }
 
@@ -61,7 +50,7 @@ public class RangeTests
         return held + FormattableString.Invariant($"axis {axis} {sign * (frames - whole)}\naxis {axis} 0\n");
     }
 
-    static string[] ShootTen(float fx, float fy = 0) => Enumerable.Range(0, 10).SelectMany(_ => Shoot(fx, fy)).ToArray().Concat(Then("wait 2\n")).ToArray();
+    static string[] ShootTen(float fx, float fy = 0) => Enumerable.Range(0, 10).SelectMany(_ => Shoot(fx, fy)).ToArray().Concat(Game.Then("wait 2\n")).ToArray();
 
     // ---- the jobs ----
 
@@ -141,7 +130,7 @@ public class RangeTests
     public void End_TheShotList_MissionCompletedUnlocksAndKeepsTheBest_MissionFailed_TheGunHides()
     {
         Game.Play(Pistol + Start(0));
-        var pass = ShootTen(0.2f).Concat(Then("show Pistol(Clone)\nshow nextButton\nprefs\n")).ToArray();
+        var pass = ShootTen(0.2f).Concat(Game.Then("show Pistol(Clone)\nshow nextButton\nprefs\n")).ToArray();
         NoErrors(pass);
         Assert.Equal(Enumerable.Range(1, 10).Select(i => $"[text] Shot{i}: {i:00}\t-\t8.00\t\t-\tHIT"), pass.Lines("[text] Shot"));
         Assert.Contains("[text] roundOverCurrentScoreDisplay: 80.00", pass);
@@ -152,7 +141,7 @@ public class RangeTests
         Assert.Contains("int gun0level1 1", pass);
         Assert.Contains("float bestScoreGun0level0 80", pass);
 
-        var fail = Then("call LevelManager Replay\nwait 3\n").Concat(ShootTen(0, -1.5f)).Concat(Then("prefs\n")).ToArray();
+        var fail = Game.Then("call LevelManager Replay\nwait 3\n").Concat(ShootTen(0, -1.5f)).Concat(Game.Then("prefs\n")).ToArray();
         NoErrors(fail);
         Assert.Contains("[text] Shot1: 01\t-\t0.00\t\t-\tMISS", fail);
         Assert.Contains("[text] levelStatusDisplay: MISSION FAILED", fail);
@@ -168,9 +157,9 @@ public class RangeTests
         string Replays(int n) => string.Concat(Enumerable.Repeat("call LevelManager Replay\n" + round, n));
         var first = Game.Play(Pistol + Level(25) + "call LevelManager PassLevelNotification\n" + round, "int gun0level25 1");
         Assert.Equal(1, first.Count(l => l == "[android] reklama_Home"));   // the first-start interstitial
-        var fifth = Then(Replays(4));
-        var tenth = Then(Replays(5));
-        var fifteenth = Then("wait 60\n" + Replays(5));
+        var fifth = Game.Then(Replays(4));
+        var tenth = Game.Then(Replays(5));
+        var fifteenth = Game.Then("wait 60\n" + Replays(5));
         NoErrors(first.Concat(fifth).Concat(tenth).Concat(fifteenth));
         Assert.Equal(new[] { 1, 0, 1 }, new[] { fifth, tenth, fifteenth }.Select(o => o.Count(l => l == "[android] reklama_Home")));
     }
@@ -182,7 +171,7 @@ public class RangeTests
         var red = new List<string>();
         for (int frame = 0; frame < 600; frame++)
         {
-            o.AddRange(Then("wait 0.0167\n"));
+            o.AddRange(Game.Then("wait 0.0167\n"));
             if (Range.timer.color == Color.red) red.Add(Range.timer.text);
         }
         NoErrors(o);
@@ -220,16 +209,16 @@ public class RangeTests
     public void Menus_AfterTheRound_ReplayPlaysItAgain_NextOpensTheNextLevel_HomeReturnsToTheRange()
     {
         Game.Play(Pistol + Start(0) + TenShots, "int gun0level1 1");
-        var replay = Then("call LevelManager Replay\nwait 3\n");
+        var replay = Game.Then("call LevelManager Replay\nwait 3\n");
         Assert.Equal(2, Range.precisionTarget.transform.childCount);   // the marks are gone
         Assert.Contains("[anim] gameUI: Start_Round_16_9", replay);
         Assert.Contains("[text] bulletsLeft: 10", replay);
-        var next = Then(TenShots + "call LevelManager PlayNextPrecisionLevel\nshow Shot1\n" + Start(1) + "key Space\nwait 0.5\n");
+        var next = Game.Then(TenShots + "call LevelManager PlayNextPrecisionLevel\nshow Shot1\n" + Start(1) + "key Space\nwait 0.5\n");
         Assert.Contains(next, l => l.StartsWith("Shot1: active=False"));
         Assert.Contains("[text] levelID: Level 2", next);
         Assert.Contains("[text] levelNameDisplay: Level\\n2", next);
         Assert.Contains("[text] bulletsLeft: 9", next);
-        var home = Then("call LevelManager PrecisionHome\nwait 0.5\ncall LevelManager SelectGameMode 0\n");
+        var home = Game.Then("call LevelManager PrecisionHome\nwait 0.5\ncall LevelManager SelectGameMode 0\n");
         NoErrors(replay.Concat(next).Concat(home));
         Assert.Equal(new[] { "[scene] loading", "[scene] range" }, home.Lines("[scene]"));
         Assert.True(Range.chooseWeaponMenu.activeSelf);
@@ -261,8 +250,8 @@ public class RangeTests
     public void BestScore_OnlyRises()
     {
         Game.Play(Pistol + Start(0), "float bestScoreGun0level0 85");
-        var lower = ShootTen(0.2f).Concat(Then("prefs\ncall LevelManager Replay\nwait 3\n")).ToArray();
-        var higher = ShootTen(0.1f).Concat(Then("prefs\n")).ToArray();
+        var lower = ShootTen(0.2f).Concat(Game.Then("prefs\ncall LevelManager Replay\nwait 3\n")).ToArray();
+        var higher = ShootTen(0.1f).Concat(Game.Then("prefs\n")).ToArray();
         var o = lower.Concat(higher).ToArray();
         NoErrors(o);
         Assert.Equal(new[] { "80.00", "90.00" }, o.Lines("[text] roundOverCurrentScoreDisplay").Select(l => l.Substring(37)));
@@ -275,10 +264,10 @@ public class RangeTests
     public void UnlockKey_APassWritesGunWLevelNPlus1_ForThatWeaponOnly()
     {
         Game.Play(Rifle + Start(1), "int gun1level1 1");
-        var fail = ShootTen(0, -1.5f).Concat(Then("show nextButton\nprefs\n")).ToArray();
+        var fail = ShootTen(0, -1.5f).Concat(Game.Then("show nextButton\nprefs\n")).ToArray();
         Assert.Contains(fail, l => l.StartsWith("nextButton:") && l.Contains("interactable=False"));
         Assert.DoesNotContain(fail, l => l.StartsWith("int gun1level2"));
-        var pass = Then("call LevelManager Replay\nwait 3\n").Concat(ShootTen(0)).Concat(Then("show nextButton\nprefs\nkey Escape\nshow Level3Lock\nkey Escape\n" + Weapon(0) + "show Level3Lock\nshow Level2Lock\n")).ToArray();
+        var pass = Game.Then("call LevelManager Replay\nwait 3\n").Concat(ShootTen(0)).Concat(Game.Then("show nextButton\nprefs\nkey Escape\nshow Level3Lock\nkey Escape\n" + Weapon(0) + "show Level3Lock\nshow Level2Lock\n")).ToArray();
         NoErrors(fail.Concat(pass));
         Assert.Contains("[text] levelStatusDisplay: MISSION COMPLETED", pass);
         Assert.Contains(pass, l => l.StartsWith("nextButton:") && l.Contains("interactable=True"));
@@ -293,7 +282,7 @@ public class RangeTests
         Game.Play(Rifle + Level(10) + "call LevelManager PassLevelNotification\n", "int gun1level10 1");
         var shot = Shoot(0.5f);
         Assert.Contains("[text] scoreDisplay: 5.00", shot);
-        var o = shot.Concat(Then("wait 8\n")).ToArray();
+        var o = shot.Concat(Game.Then("wait 8\n")).ToArray();
         NoErrors(o);
         Assert.Equal(1, o.Count(l => l == "[audio] LevelManager: RifleShot"));
         Assert.Equal(3, Range.precisionTarget.transform.childCount);   // the one aimed shot's mark
