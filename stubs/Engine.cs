@@ -218,7 +218,6 @@ namespace UnityEngine
             var copy = CloneTree(src, map);
             foreach (var pair in map.ToArray()) if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
             copy.name = src.name + "(Clone)";
-            copy.transform.CopyFrom(src.transform);
             copy.transform.localScale = src.transform.lossyScale;
             copy.transform.position = position ?? src.transform.position;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
