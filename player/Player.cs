@@ -27,6 +27,7 @@ public static class Player
     {
         string line;
         while ((line = input.ReadLine()) != null) Execute(line);
+        PlayerPrefs.Save();   // the input has ended and the program quits: Unity's player writes PlayerPrefs as it quits
     }
 
     /// <summary>Starts the game, runs a script and returns what was printed, as the program would.</summary>

@@ -2425,6 +2425,26 @@ public class LevelManagerScript : MonoBehaviour {
         PlayerPrefs.Save();
     }
 
+    /// <summary>
+    /// Saves 0 for on and 1 for off, matching how SelectPrecisionLevel reads it.
+    /// </summary>
+    public void ChangeVibrationStatus()
+    {
+        if (vibrationToggle.isOn == true)
+        {
+            //vibrate
+            vibrationOn = 0;
+        }
+        else
+        {
+            //no vibration
+            vibrationOn = 1;
+        }
+        PlayerPrefs.SetInt("vibrationOn", vibrationOn);
+
+        PlayerPrefs.Save();
+    }
+
     public void OpenPrivaciPolicy()
     {
         if (_pro == false)

@@ -167,8 +167,6 @@ public class gunstock : MonoBehaviour {
 	
 	void LateUpdate(){
 		if(m203 == true){
-		  // Zoom easing stops while the size is exactly 2 or 4.
-		  if(Camera.main.orthographicSize != 2 && Camera.main.orthographicSize != 4){
 		    float scroll = Input.GetAxis("Mouse ScrollWheel");
 
             targetOrtho -= scroll * zoomSpeed;
@@ -178,7 +176,6 @@ public class gunstock : MonoBehaviour {
             // Moves at most smoothSpeed units per second, about 0.033 per frame at 60 fps with the
             // default of 2.
             Camera.main.orthographicSize = Mathf.MoveTowards(Camera.main.orthographicSize, targetOrtho, smoothSpeed * Time.deltaTime);
-		  }
 		}
 	}
 	//end gunstock case - M203

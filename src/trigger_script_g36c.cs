@@ -78,7 +78,7 @@ public class trigger_script_g36c : MonoBehaviour {
 		//END HG & BT SCREEN
 
 		//CLIP_num CODE
-		P = 0;
+		trigger_script_556.P = 0;
 		//END CLIP_num CODE
 		
 		bFired = 0;
@@ -196,7 +196,7 @@ public class trigger_script_g36c : MonoBehaviour {
 			StartCoroutine (Shells());
 
 			//CLIP_num CODE
-			P++;
+			trigger_script_556.P++;
 			//END CLIP_num CODE
 
 		    StartCoroutine("WaitShells");

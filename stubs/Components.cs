@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components: Camera (orthographic, 1920x1080), 2D and 3D colliders
 // with their bounds, Physics2D overlap queries, Rigidbody2D, and what only shows (Animation,
-// Animator, AudioSource, ParticleSystem, SpriteRenderer), each printing one line when it acts.
+// Animator, AudioSource, ParticleSystem, SpriteRenderer), each printing one line when it acts (an
+// Animator's clip does to the scene only what the player's scene gives it to do).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,7 +114,9 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         public float speed = 1f;
-        public void Play(string stateName, int layer, float normalizedTime) => Show.Line(this, "anim", stateName);
+        /// <summary>What the played clip does to the scene, set by the player's scene.</summary>
+        public Action<string> played;
+        public void Play(string stateName, int layer, float normalizedTime) { Show.Line(this, "anim", stateName); played?.Invoke(stateName); }
     }
 
     public sealed class AudioClip : Object

@@ -95,11 +95,11 @@ public class FlintlockM203Tests
     }
 
     [Theory]
-    [InlineData(-50, 10f)]
-    [InlineData(50, 2f)]
-    public void M203_TheWheelZoomsWithinItsBounds(int scroll, float zoom)
+    [InlineData("-50", 10f)]
+    [InlineData("50 -1", 3f)]   // down to the bound, 2, and out again from it
+    public void M203_TheWheelZoomsWithinItsBounds(string scrolls, float zoom)
     {
-        Run(M203 + $"axis Mouse ScrollWheel {scroll}\naxis Mouse ScrollWheel 0\nwait 3\n");
+        Run(M203 + string.Concat(scrolls.Split(' ').Select(s => $"axis Mouse ScrollWheel {s}\naxis Mouse ScrollWheel 0\nwait 3\n")));
         Assert.Equal(zoom, Camera.main.orthographicSize);
     }
 

@@ -10,7 +10,7 @@ using Xunit;
 /// <summary>
 /// Runs the player as a user would: a short script in, the printed lines out. The engine and the
 /// game's statics are one world, so each run starts them afresh, with empty PlayerPrefs (or the
-/// given "type key value" lines).
+/// given "type key value" lines) kept in a file of its own.
 /// </summary>
 static class Game
 {
@@ -18,14 +18,22 @@ static class Game
         .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
         .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
 
+    static string file;
+
     public static string[] Play(string script, params string[] prefs)
     {
-        foreach (var (field, value) in initial) field.SetValue(null, value);
-        string file = Path.GetTempFileName();
+        if (file != null) File.Delete(file);
+        file = Path.GetTempFileName();
         File.WriteAllLines(file, prefs.Select(p => string.Join("\t", p.Split(' ', 3))));
         Environment.SetEnvironmentVariable("PLAYERPREFS", file);
-        try { return Player.Play(script).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray(); }
-        finally { Environment.SetEnvironmentVariable("PLAYERPREFS", null); File.Delete(file); }
+        return Restart(script);
+    }
+
+    /// <summary>Starts the program again on the PlayerPrefs file that the last run left.</summary>
+    public static string[] Restart(string script)
+    {
+        foreach (var (field, value) in initial) field.SetValue(null, value);
+        return Player.Play(script).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
     }
 
     /// <summary>Runs more commands in the world the last Play left, and returns what they printed.</summary>

@@ -165,6 +165,12 @@ public class GunSimulatorTests
         o = Game.Play(Sig + Empty + Refill + Empty + "click clip_full\nclick clip_full\nclick rel_button\n" + Empty + "click clip_full\n");
         Assert.Equal(1, Count(o, "[android] reklama_Home"));
         Assert.Equal(30, trigger_script_556.P);
+
+        // The G36C's magazine counts the G36C's own shots, on automatic.
+        o = Game.Play("load g36c\nwait 0.1\nclick clip_full\nclick rel_button\nclick lock\nwait 0.2\nclick lock\nwait 0.2\n" +
+            Empty + Refill + Empty + "click clip_full\nclick clip_full\nclick clip_full\n");
+        Assert.Equal(60, Count(o, "[audio] trigger: GunShot"));
+        Assert.Equal(1, Count(o, "[android] reklama_Home"));
     }
 
     [Fact]

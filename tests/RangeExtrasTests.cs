@@ -54,13 +54,14 @@ public class RangeExtrasTests
     [Fact]
     public void RewardVideo_Skipped_EndsTheRoundWithoutBonus()
     {
-        var o = Game.Play(ThreeTimedFails + "show videoAdMenu\ncall LevelManager SkipWatchingVideo\nwait 2\nshow videoAdMenu", TimedPrefs);
+        var o = Game.Play(ThreeTimedFails + "show videoAdMenu\ncall LevelManager SkipWatchingVideo\nwait 2\nshow videoAdMenu\nshow roundOver", TimedPrefs);
         var menu = o.Lines("videoAdMenu:");
         Assert.Contains("active=True", menu[0]);
         Assert.Contains("active=False", menu[1]);
         var after = o.SkipWhile(l => !l.StartsWith("videoAdMenu:")).ToArray();
         Assert.Contains("[anim] gameUI: End_Round_16_9", after);
         Assert.Empty(after.Lines("[text] bulletsLeft:"));
+        Assert.Contains(o, l => l.StartsWith("roundOver: active=True"));
         Assert.DoesNotContain(o, l => l.StartsWith("[error]"));
     }
 
@@ -114,9 +115,16 @@ public class RangeExtrasTests
         Game.Then("wait 1");
         Assert.Equal(1f, music.volume);
 
-        var off = Game.Play(Round(3, 2, 0) + "key Space\nwait 1", "int vibrationOn 1");
+        // Switched off in the settings: stored, kept by a level choice, and no shot vibrates, nor in the gun simulator.
+        var off = Game.Play("call settingsMenu SetActive true\nset vibrationToggle off\n" + Round(3, 2, 0) + "show vibrationToggle\nkey Space\nwait 1\n" +
+            "load sig556\nwait 0.1\nclick clip_full\nclick rel_button\nclick lock\nclick trigger\nwait 0.5\nprefs");
         Assert.Empty(off.Lines("[android] Vibrate"));
         Assert.Single(off.Lines("[audio] LevelManager: SniperShot"));
+        Assert.Single(off.Lines("[audio] trigger: GunShot"));
+        Assert.Contains("isOn=False", off.Lines("vibrationToggle:")[0]);
+        Assert.Contains("int vibrationOn 1", off);
+        var on = Game.Then("load range\nwait 0.5\ncall settingsMenu SetActive true\nset vibrationToggle on\n" + Round(3, 2, 0) + "key Space\nwait 1\n");
+        Assert.Single(on.Lines("[android] Vibrate"));
     }
 
     [Fact]

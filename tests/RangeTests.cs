@@ -57,7 +57,7 @@ public class RangeTests
     [Fact]
     public void Choose_TheWeaponMenu_TheLevelList_TheNotification_ThenTheRoundStarts()
     {
-        var o = Game.Play(Modes + "show chooseWeaponMenu\n" + Weapon(1) + "show chooseWeaponMenu\nshow Level2\nshow Level2Lock\nshow Level3\nshow Level3Lock\n" + Start(1)
+        var o = Game.Play(Modes + "show chooseWeaponMenu\n" + Weapon(1) + "show chooseWeaponMenu\nshow Level1Lock\nshow Level2\nshow Level2Lock\nshow Level3\nshow Level3Lock\n" + Start(1)
             + "key Escape\nkey Escape\n" + Weapon(2) + "show Level30\nshow Level31\n",
             "int gun1level1 1", "float bestScoreGun1level0 70.25", "float bestScoreGun1level1 81.5", "float bestScoreGun1level2 90");
         NoErrors(o);
@@ -66,6 +66,7 @@ public class RangeTests
         Assert.Contains("[text] Level2Distance: 100m", o);
         // Level 1 is always open, level 2 by its key; the stored best of locked level 3 is not shown.
         Assert.Equal(new[] { "[text] Level1BestScore: 70.25", "[text] Level2BestScore: 81.50" }, o.TakeWhile(l => !l.StartsWith("[text] levelID")).Where(l => l.Contains("BestScore:")));
+        Assert.Contains(o, l => l.StartsWith("Level1Lock: active=False"));
         Assert.Contains(o, l => l.StartsWith("Level2: active=True interactable=True"));
         Assert.Contains(o, l => l.StartsWith("Level2Lock: active=False"));
         Assert.Contains(o, l => l.StartsWith("Level3: active=True interactable=False"));
@@ -130,7 +131,7 @@ public class RangeTests
     public void End_TheShotList_MissionCompletedUnlocksAndKeepsTheBest_MissionFailed_TheGunHides()
     {
         Game.Play(Pistol + Start(0));
-        var pass = ShootTen(0.2f).Concat(Game.Then("show Pistol(Clone)\nshow nextButton\nprefs\n")).ToArray();
+        var pass = ShootTen(0.2f).Concat(Game.Then("show Pistol(Clone)\nshow nextButton\nshow roundOver\nprefs\n")).ToArray();
         NoErrors(pass);
         Assert.Equal(Enumerable.Range(1, 10).Select(i => $"[text] Shot{i}: {i:00}\t-\t8.00\t\t-\tHIT"), pass.Lines("[text] Shot"));
         Assert.Contains("[text] roundOverCurrentScoreDisplay: 80.00", pass);
@@ -138,6 +139,7 @@ public class RangeTests
         Assert.Contains("[anim] gameUI: End_Round_16_9", pass);
         Assert.Contains(pass, l => l.StartsWith("Pistol(Clone): active=False"));
         Assert.Contains(pass, l => l.StartsWith("nextButton:") && l.Contains("interactable=True"));
+        Assert.Contains(pass, l => l.StartsWith("roundOver: active=True"));
         Assert.Contains("int gun0level1 1", pass);
         Assert.Contains("float bestScoreGun0level0 80", pass);
 
@@ -148,6 +150,11 @@ public class RangeTests
         Assert.Contains("[android] callFlurry MG_Precision_PistolLevels***Level_1_FAILED", fail);
         Assert.Contains("float bestScoreGun0level0 80", fail);
         Assert.False(Range.gun.activeSelf);
+
+        // The program ends; a new start on the same PlayerPrefs file shows the best and level 2 open.
+        var again = Game.Restart(Pistol + "show Level2\n");
+        Assert.Contains("[text] Level1BestScore: 80.00", again);
+        Assert.Contains(again, l => l.StartsWith("Level2: active=True interactable=True"));
     }
 
     [Fact]
@@ -208,13 +215,17 @@ public class RangeTests
     [Fact]
     public void Menus_AfterTheRound_ReplayPlaysItAgain_NextOpensTheNextLevel_HomeReturnsToTheRange()
     {
-        Game.Play(Pistol + Start(0) + TenShots, "int gun0level1 1");
-        var replay = Game.Then("call LevelManager Replay\nwait 3\n");
+        var escape = Game.Play(Pistol + Start(0) + TenShots + "key Escape\nshow roundOver\nshow Shot1\nshow selectPrecisionLevels\nshow gameUI\n" + Start(0) + TenShots, "int gun0level1 1");
+        Assert.Equal(new[] { "roundOver: active=False", "Shot1: active=False", "selectPrecisionLevels: active=True", "gameUI: active=False" },
+            escape.Where(l => l.Contains(": active=")).Select(l => string.Join(" ", l.Split(' ').Take(2))));
+        var replay = Game.Then("call LevelManager Replay\nshow roundOver\nwait 3\n");
+        Assert.Contains(replay, l => l.StartsWith("roundOver: active=False"));
         Assert.Equal(2, Range.precisionTarget.transform.childCount);   // the marks are gone
         Assert.Contains("[anim] gameUI: Start_Round_16_9", replay);
         Assert.Contains("[text] bulletsLeft: 10", replay);
-        var next = Game.Then(TenShots + "call LevelManager PlayNextPrecisionLevel\nshow Shot1\n" + Start(1) + "key Space\nwait 0.5\n");
+        var next = Game.Then(TenShots + "call LevelManager PlayNextPrecisionLevel\nshow Shot1\nshow roundOver\n" + Start(1) + "show roundOver\nkey Space\nwait 0.5\n");
         Assert.Contains(next, l => l.StartsWith("Shot1: active=False"));
+        Assert.Equal(new[] { true, false }, next.Lines("roundOver:").Select(l => l.Contains("active=True")));   // the level button hides it
         Assert.Contains("[text] levelID: Level 2", next);
         Assert.Contains("[text] levelNameDisplay: Level\\n2", next);
         Assert.Contains("[text] bulletsLeft: 9", next);

@@ -102,6 +102,7 @@ public static partial class Scenes
         lm.effectsToggle = UI("effectsToggle", lm.settingsMenu.transform).AddComponent<Toggle>();
         lm.effectsToggle.onValueChanged = on => lm.ChangeEffectStatus();
         lm.vibrationToggle = UI("vibrationToggle", lm.settingsMenu.transform).AddComponent<Toggle>();
+        lm.vibrationToggle.onValueChanged = on => lm.ChangeVibrationStatus();
         lm.sensitivitySlider = UI("sensitivitySlider", canvas.transform, false).AddComponent<Slider>();
         lm.sensitivitySlider.onValueChanged = v => lm.ChangeSensitivity();
         lm.chooseWeaponMenu = UI("chooseWeaponMenu", canvas.transform, false);
@@ -116,12 +117,13 @@ public static partial class Scenes
         foreach (var b in buttons) b.AddComponent<Button>();
         lm.distanceDisplays = buttons.Select(b => Label(b.name + "Distance", b.transform)).ToArray();
         lm.bestScoreDisplay = buttons.Select(b => Label(b.name + "BestScore", b.transform)).ToArray();
-        foreach (var b in buttons) { Label(b.name + "Number", b.transform, b.name.Substring(5)); UI(b.name + "Lock", b.transform).AddComponent<Image>(); }
+        foreach (var b in buttons) { Label(b.name + "Number", b.transform, b.name.Substring(5)); UI(b.name + "Lock", b.transform, b != buttons[0]).AddComponent<Image>(); }   // level 1 is always open
 
         // The round's UI.
         var game = lm.gameUI = UI("gameUI", canvas.transform, false);
         game.AddComponent<AudioSource>();
-        game.AddComponent<Animator>();
+        // The round-over clips show the round-over panel.
+        game.AddComponent<Animator>().played = clip => { if (new[] { "RoundOver", "End_Round_16_9", "EndRound43" }.Contains(clip)) lm.roundOver.SetActive(true); };
         lm.touchPad = UI("touchPad", game.transform, false);
         lm.reloadButton = UI("reloadButton", game.transform).AddComponent<Button>();
         lm.fireButton = UI("fireButton", game.transform).AddComponent<Button>();
