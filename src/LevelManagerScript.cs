@@ -747,7 +747,8 @@ public class LevelManagerScript : MonoBehaviour {
 
             gunBarrel = gunScript.gunBarrel.transform;
 
-            canFire = true;
+            // Empty until the startup reload fills the clip and lets it fire.
+            canFire = false;
 
 
             chooseWeaponMenu.SetActive(false);
@@ -1547,6 +1548,7 @@ public class LevelManagerScript : MonoBehaviour {
         playNoAmmoAudio = true;
 
         canFire = false;
+        reloading = true;
 
         reloadButton.interactable = false;
 

@@ -81,6 +81,8 @@ public class LinearTarget : MonoBehaviour {
 
     public void Move(Vector2 pos, float speed){
 
+        // A reused target drops the move it may still be making.
+        StopAllCoroutines();
         StartCoroutine(_Move(pos, speed));
     }
 

@@ -14,9 +14,8 @@ public class PrecisionTargetScript : MonoBehaviour {
 
         rightX = transform.localScale.x * 2;
         leftX = -rightX;
-        // The step is fixed from the frame time when this is called, so speed per frame does not
-        // follow later frame rates.
-        moveSpeed = rightX / 2 * Time.deltaTime;
+        // Units per second; each frame moves by its own frame time.
+        moveSpeed = rightX / 2;
 
         StartCoroutine(MoveTargetToLeft());
     }
@@ -25,7 +24,7 @@ public class PrecisionTargetScript : MonoBehaviour {
 
         while(transform.position.x > leftX){
 
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(leftX, transform.position.y, 1), moveSpeed);
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(leftX, transform.position.y, 1), moveSpeed * Time.deltaTime);
             yield return null;
         }
 
@@ -38,7 +37,7 @@ public class PrecisionTargetScript : MonoBehaviour {
 
         while(transform.position.x < rightX){
 
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(rightX, transform.position.y, 1), moveSpeed);
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(rightX, transform.position.y, 1), moveSpeed * Time.deltaTime);
             yield return null;
         }
 

@@ -99,8 +99,9 @@ public class reload_script_556 : MonoBehaviour {
 			aud.PlayOneShot(Gun_Reload_Fwd); // мы зарядили - раздаётся звук, мы подняли - звук
 			reloaded = false;
 			OnceReloaded = true;
+			DummyBullet.GetComponent<SpriteRenderer>().enabled = bullets_s556.Bullets >= 1;
 		}
-		if(OnceReloaded == true)  // заряжене закончено раньше
+		else if(OnceReloaded == true)  // заряжене закончено раньше
 		{
 			rel_part_fwd(); // опускаем паневельку
 			aud.PlayOneShot(Gun_Reload_Fwd);

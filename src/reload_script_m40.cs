@@ -109,9 +109,9 @@ public class reload_script_m40 : MonoBehaviour {
 			aud.PlayOneShot(Gun_Reload_Fwd);
 			reloaded = false;
 			OnceReloaded = true;
+			DummyBullet.GetComponent<SpriteRenderer>().enabled = bullets_m40.Bullets >= 1;
 		}
-		
-		if (OnceReloaded) {
+		else if (OnceReloaded) {
 			rel_part_fwd();
 			rel_panel_fwd();
 			aud.PlayOneShot(Gun_Reload_Fwd);

@@ -103,9 +103,9 @@ public class reload_script_tomp : MonoBehaviour {
 			aud.PlayOneShot(Gun_Reload_Fwd);
 			reloaded = false;
 			OnceReloaded = true;
+			DummyBullet.GetComponent<SpriteRenderer>().enabled = bulletStomp.Bullets >= 1;
 		}
-		
-		if (OnceReloaded) {
+		else if (OnceReloaded) {
 			rel_part_fwd();
 			aud.PlayOneShot(Gun_Reload_Fwd);
 			if (bulletStomp.Bullets < 1) {

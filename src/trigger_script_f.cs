@@ -103,18 +103,18 @@ public class trigger_script_f : MonoBehaviour {
         {
             nextFire = Time.time + fireRate;
             // Each unmet condition plays its own Locked click, so one press can click up to four
-            // times.
+            // times; unlimited mode needs no loading, only an idle rod.
             if (pressed == false)
             {
                 trig_back();
                 pressed = true;
-                if (backtrigger_f.backtrig == false)
+                if (backtrigger_f.backtrig == false && main_init._unlimitAmmo == false)
                 {
                     trig_back();
                     aud.PlayOneShot(Locked);
                 }
 
-                if (bullet_in_f.kugla_ulazi == false)
+                if (bullet_in_f.kugla_ulazi == false && main_init._unlimitAmmo == false)
                 {
                     trig_back();
                     aud.PlayOneShot(Locked);
@@ -123,7 +123,7 @@ public class trigger_script_f : MonoBehaviour {
 
                
 
-                if (rod_f.napunjen == false)
+                if (rod_f.napunjen == false && main_init._unlimitAmmo == false)
                 {
                     trig_back();
                     aud.PlayOneShot(Locked);

@@ -140,8 +140,8 @@ public class trigger_script_m203 : MonoBehaviour {
                 grenade.CrossFade("trigger_back");
 
                 // Each failed condition adds its own Locked click, so one press may play up to
-                // three clicks.
-                if (fired == true)
+                // three clicks; in unlimited mode only an open tube stops the shot.
+                if (fired == true && main_init._unlimitAmmo == false)
                 {
                     grs.PlayOneShot(Locked);
                 }
@@ -151,7 +151,7 @@ public class trigger_script_m203 : MonoBehaviour {
                     grs.PlayOneShot(Locked);
                 }
 
-                if (granade_script.granade_loaded == false)
+                if (granade_script.granade_loaded == false && main_init._unlimitAmmo == false)
                 {
                     grs.PlayOneShot(Locked);
                 }

@@ -115,17 +115,17 @@ public class xm8_reload_script : MonoBehaviour
         shakeRotate.rotateFloat = 0.09f;
         shakeRotate.rotate = 0f;
 
-        // Any release after a pull marks the gun cocked, so the block below runs on the same
-        // release too.
+        // Any release after a pull marks the gun cocked; either way a release shows the dummy
+        // round only while at least one round remains.
         if (xm8_reloaded == true)
         {
             rel_part_fwd();
             srs.PlayOneShot(Gun_Reload_Fwd);
             xm8_reloaded = false;
             xm8_OnceReloaded = true;
+            DummyBullet.GetComponent<SpriteRenderer>().enabled = xm8_bullets.Bullets_XM8 >= 1;
         }
-        // Once cocked, every release shows the dummy round only while at least one round remains.
-        if (xm8_OnceReloaded == true)
+        else if (xm8_OnceReloaded == true)
         {
             rel_part_fwd();
             srs.PlayOneShot(Gun_Reload_Fwd);

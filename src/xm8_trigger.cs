@@ -88,7 +88,9 @@ public class xm8_trigger : MonoBehaviour {
 		if (Input.GetButton("Fire1") && Time.time > nextFire) {
 			nextFire = Time.time + fireRate;
 			{
-				if(!pressed){
+				// On safe Pucaj is not called, so the click is given here; off safe Pucaj clicks
+				// once for each thing missing.
+				if(!pressed && xm8_lock.xm8_locked){
 					pressed = true;
 					trigger_back();
 					sr2.PlayOneShot(Locked);

@@ -196,5 +196,9 @@ public class GunSimulatorTests
         var o = Player.Play(Sig + "press trigger\nwait 0.45\nrelease\nclick rel_button\n").Split('\n');
         Assert.Equal(4, Count(o, "[audio] trigger: GunShot"));
         Assert.Equal(new[] { "0/30", "30/30" }, Counter(o));
+
+        // The M203 fires from its closed tube with no Locked click.
+        o = Player.Play("load m203\nwait 0.1\nclick trigger\nwait 2\n").Split('\n');
+        Assert.Equal(new[] { "[audio] trigger: Grenade_Launch", "[audio] trigger: Grenade_Explode" }, o.Lines("[audio]"));
     }
 }

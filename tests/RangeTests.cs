@@ -86,7 +86,8 @@ public class RangeTests
     [Fact]
     public void Round_TheGunRises_TheJoystickMovesItWithinBounds_AShotScoresMarksAndCounts_RReloads()
     {
-        var o = Game.Play(Pistol + Level(0) + "call LevelManager PassLevelNotification\nshow Pistol(Clone)\nwait 3\nshow Pistol(Clone)\n"
+        // Fire pressed before the gun is up and loaded does not shoot.
+        var o = Game.Play(Pistol + Level(0) + "call LevelManager PassLevelNotification\nkey Space\nshow Pistol(Clone)\nwait 3\nshow Pistol(Clone)\n"
             + "axis Horizontal 1\naxis Vertical -1\nwait 25\nshow Pistol(Clone)\naxis Horizontal -1\naxis Vertical 1\nwait 25\nshow Pistol(Clone)\naxis Horizontal 0\naxis Vertical 0\n"
             + "key Space\nwait 0.5\nkey R\nwait 3\n");
         NoErrors(o);
