@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8: the flintlock and the M203 grenade launcher, by touch in their scenes.</summary>
+/// <summary>The flintlock and the M203 grenade launcher, by touch in their scenes.</summary>
 public class FlintlockM203Tests
 {
     const string Flint = "load flintlock\nwait 0.1\n", Ball = "press bullet(Clone)\npointer cev\nrelease\nwait 1\n";

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Issue 7: the G36C, KRISS, P226 and Vulcan scenes handled by touch.</summary>
+/// <summary>The G36C, KRISS, P226 and Vulcan scenes handled by touch.</summary>
 public class G36cKrissP226VulcanTests
 {
     const string Pull = "wait 0.2\nclick trigger\n";

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5 in the range: the reward video, the settings, the clouds, the leaderboard and sign-in,
+/// The range: the reward video, the settings, the clouds, the leaderboard and sign-in,
 /// and the target modes, each through the player's commands.
 /// </summary>
 public class RangeExtrasTests

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4, the range: choosing a weapon and a level, the precision round and its end, timed
+/// The range: choosing a weapon and a level, the precision round and its end, timed
 /// levels and the menus, played through the player as a user would; then the rules they rest on.
 /// </summary>
 public class RangeTests
