@@ -14,61 +14,57 @@ public class p226_back_trigger : MonoBehaviour
 
 	private void Start()
 	{
-		p226_back_trigger.p226_trigger = false;
+		p226_trigger = false;
 	}
 
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("p226_back_trigger");
-		this.bta = gameObject.GetComponent<Animation>();
+		GameObject t_anim = GameObject.Find("p226_back_trigger");
+		bta = t_anim.GetComponent<Animation>();
 	}
 
 	public void b_trig_back()
 	{
-		this.bta["p226_back_trigger_back"].normalizedTime = 0f;
-		this.bta["p226_back_trigger_back"].speed = 1f;
-		this.bta.CrossFade("p226_back_trigger_back");
+		bta["p226_back_trigger_back"].normalizedTime = 0f;
+		bta["p226_back_trigger_back"].speed = 1f;
+		bta.CrossFade("p226_back_trigger_back");
 	}
 
 	public void b_trig_fwd()
 	{
 		// Forward is the "back" clip played in reverse from its end, so one clip serves both
 		// directions.
-		this.bta["p226_back_trigger_back"].normalizedTime = 1f;
-		this.bta["p226_back_trigger_back"].speed = -1f;
-		this.bta.CrossFade("p226_back_trigger_back");
+		bta["p226_back_trigger_back"].normalizedTime = 1f;
+		bta["p226_back_trigger_back"].speed = -1f;
+		bta.CrossFade("p226_back_trigger_back");
 	}
 
 	public void b_trig_fwdX4()
 	{
-		this.bta["p226_back_trigger_back"].normalizedTime = 1f;
+		bta["p226_back_trigger_back"].normalizedTime = 1f;
 		// Four times speed for the quick hammer drop on firing.
-		this.bta["p226_back_trigger_back"].speed = -4f;
-		this.bta.CrossFade("p226_back_trigger_back");
+		bta["p226_back_trigger_back"].speed = -4f;
+		bta.CrossFade("p226_back_trigger_back");
 	}
 
 	private void OnMouseDown()
 	{
-		GameObject gameObject = GameObject.Find("p226_back_trigger");
-		AudioSource component = gameObject.GetComponent<AudioSource>();
+		GameObject t_aud = GameObject.Find("p226_back_trigger");
+		AudioSource aud = t_aud.GetComponent<AudioSource>();
 		// The hammer can only be toggled while the p226 slide is not held back.
 		if (!p226_reload_script.p226_reloaded)
 		{
-			if (!p226_back_trigger.p226_trigger)
+			if (!p226_trigger)
 			{
-				p226_back_trigger.p226_trigger = true;
-				this.b_trig_back();
-				component.PlayOneShot(this.GUN_COCK);
+				p226_trigger = true;
+				b_trig_back();
+				aud.PlayOneShot(GUN_COCK);
 			}
-			else
+			else if (p226_trigger)
 			{
-				if (!p226_back_trigger.p226_trigger)
-				{
-					return;
-				}
-				p226_back_trigger.p226_trigger = false;
-				this.b_trig_fwd();
-				component.PlayOneShot(this.GUN_COCK);
+				p226_trigger = false;
+				b_trig_fwd();
+				aud.PlayOneShot(GUN_COCK);
 			}
 		}
 	}

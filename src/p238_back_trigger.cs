@@ -14,61 +14,57 @@ public class p238_back_trigger : MonoBehaviour
 
 	private void Start()
 	{
-		p238_back_trigger.p238_trigger = false;
+		p238_trigger = false;
 	}
 
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("p238_028_back_trigger");
-		this.bta = gameObject.GetComponent<Animation>();
+		GameObject t_anim = GameObject.Find("p238_028_back_trigger");
+		bta = t_anim.GetComponent<Animation>();
 	}
 
 	public void b_trig_back()
 	{
-		this.bta["p238_back_trigger_back"].normalizedTime = 0f;
-		this.bta["p238_back_trigger_back"].speed = 1f;
-		this.bta.CrossFade("p238_back_trigger_back");
+		bta["p238_back_trigger_back"].normalizedTime = 0f;
+		bta["p238_back_trigger_back"].speed = 1f;
+		bta.CrossFade("p238_back_trigger_back");
 	}
 
 	public void b_trig_fwd()
 	{
 		// Forward is the "back" clip played in reverse from its end, so both directions share one
 		// clip.
-		this.bta["p238_back_trigger_back"].normalizedTime = 1f;
-		this.bta["p238_back_trigger_back"].speed = -1f;
-		this.bta.CrossFade("p238_back_trigger_back");
+		bta["p238_back_trigger_back"].normalizedTime = 1f;
+		bta["p238_back_trigger_back"].speed = -1f;
+		bta.CrossFade("p238_back_trigger_back");
 	}
 
 	public void b_trig_fwdX4()
 	{
-		this.bta["p238_back_trigger_back"].normalizedTime = 1f;
+		bta["p238_back_trigger_back"].normalizedTime = 1f;
 		// Four times speed for the quick hammer drop when the trigger fires.
-		this.bta["p238_back_trigger_back"].speed = -4f;
-		this.bta.CrossFade("p238_back_trigger_back");
+		bta["p238_back_trigger_back"].speed = -4f;
+		bta.CrossFade("p238_back_trigger_back");
 	}
 
 	private void OnMouseDown()
 	{
-		GameObject gameObject = GameObject.Find("p238_028_back_trigger");
-		AudioSource component = gameObject.GetComponent<AudioSource>();
+		GameObject t_aud = GameObject.Find("p238_028_back_trigger");
+		AudioSource aud = t_aud.GetComponent<AudioSource>();
 		// The hammer can only be toggled by hand while the slide is not held back.
 		if (!p238_reload_script.p238_reloaded)
 		{
-			if (!p238_back_trigger.p238_trigger)
+			if (!p238_trigger)
 			{
-				p238_back_trigger.p238_trigger = true;
-				this.b_trig_back();
-				component.PlayOneShot(this.GUN_COCK);
+				p238_trigger = true;
+				b_trig_back();
+				aud.PlayOneShot(GUN_COCK);
 			}
-			else
+			else if (p238_trigger)
 			{
-				if (!p238_back_trigger.p238_trigger)
-				{
-					return;
-				}
-				p238_back_trigger.p238_trigger = false;
-				this.b_trig_fwd();
-				component.PlayOneShot(this.GUN_COCK);
+				p238_trigger = false;
+				b_trig_fwd();
+				aud.PlayOneShot(GUN_COCK);
 			}
 		}
 	}

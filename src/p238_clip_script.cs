@@ -18,44 +18,44 @@ public class p238_clip_script : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		p238_clip_script.p238_click = false;
-		this.ces.pitch = 0.85f;
+		p238_click = false;
+		ces.pitch = 0.85f;
 	}
 
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("p238_028_clip_empty");
-		this.cea = gameObject.GetComponent<Animation>();
-		GameObject gameObject2 = GameObject.Find("p238_028_clip_empty");
-		this.ces = gameObject2.GetComponent<AudioSource>();
+		GameObject t_anim = GameObject.Find("p238_028_clip_empty");
+		cea = t_anim.GetComponent<Animation>();
+		GameObject t_aud = GameObject.Find("p238_028_clip_empty");
+		ces = t_aud.GetComponent<AudioSource>();
 	}
 
 	private void OnMouseUp()
 	{
-		if (!p238_clip_script.p238_click)
+		if (!p238_click)
 		{
-			p238_clip_script.p238_click = true;
-			this.cea.Play("p238_clip_up");
-			this.ces.PlayOneShot(this.clip_in);
-			base.StartCoroutine(this.Shake());
-			GameObject gameObject = GameObject.Find("p238_gui_bullets");
-			p238_bullets p238_bullets = (p238_bullets)gameObject.GetComponent(typeof(p238_bullets));
+			p238_click = true;
+			cea.Play("p238_clip_up");
+			ces.PlayOneShot(clip_in);
+			StartCoroutine(Shake());
+			GameObject gui_bullets = GameObject.Find("p238_gui_bullets");
+			p238_bullets bullets = (p238_bullets)gui_bullets.GetComponent(typeof(p238_bullets));
 			// An empty gun gets 7. If one round is left in the chamber it gets 8 (7 + 1). The 0
 			// check comes first, so a value of 7 never matches the second test.
 			if (p238_bullets.Bullets == 0)
 			{
-				p238_bullets.set_bulets_p238(7);
+				bullets.set_bulets_p238(7);
 			}
 			if (p238_bullets.Bullets == 1)
 			{
-				p238_bullets.set_bulets_p238(8);
+				bullets.set_bulets_p238(8);
 			}
 		}
-		else if (p238_clip_script.p238_click)
+		else if (p238_click)
 		{
-			p238_clip_script.p238_click = false;
-			this.cea.Play("p238_clip_down");
-			this.ces.PlayOneShot(this.clip_out);
+			p238_click = false;
+			cea.Play("p238_clip_down");
+			ces.PlayOneShot(clip_out);
 			shakeRotate.rotateFloat = 0.18f;
 			shakeRotate.rotate = 0.5f;
 			// The advert shows once the shots since the last advert reach twice max_bullets, and
@@ -65,13 +65,13 @@ public class p238_clip_script : MonoBehaviour
 				main_init.SarzerReklama();
 				p238_trigger.P = 0;
 			}
-			GameObject gameObject2 = GameObject.Find("p238_gui_bullets");
-			p238_bullets p238_bullets2 = (p238_bullets)gameObject2.GetComponent(typeof(p238_bullets));
+			GameObject gui_bullets = GameObject.Find("p238_gui_bullets");
+			p238_bullets bullets = (p238_bullets)gui_bullets.GetComponent(typeof(p238_bullets));
 			// Removing the magazine leaves only the chambered round, if there is one.
-			p238_bullets2.set_bulets_p238(0);
+			bullets.set_bulets_p238(0);
 			if (p238_reload_script.p238_OnceReloaded)
 			{
-				p238_bullets2.set_bulets_p238(1);
+				bullets.set_bulets_p238(1);
 			}
 		}
 	}
@@ -87,6 +87,5 @@ public class p238_clip_script : MonoBehaviour
 		yield return new WaitForSeconds(0.13f);
 		shakeRotate.rotateFloat = 0.2f;
 		shakeRotate.rotate = 0f;
-		yield break;
 	}
 }

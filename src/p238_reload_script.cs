@@ -8,29 +8,29 @@ public class p238_reload_script : MonoBehaviour
 {
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("p238_028_reload_part");
-		this.rla = gameObject.GetComponent<Animation>();
-		GameObject gameObject2 = GameObject.Find("p238_028_reload_part");
-		this.rls = gameObject2.GetComponent<AudioSource>();
-		this.MetakEff = GameObject.Find("Meci");
-		this.DummyBullet = GameObject.Find("Metak11");
+		GameObject t_anim = GameObject.Find("p238_028_reload_part");
+		rla = t_anim.GetComponent<Animation>();
+		GameObject t_aud = GameObject.Find("p238_028_reload_part");
+		rls = t_aud.GetComponent<AudioSource>();
+		MetakEff = GameObject.Find("Meci");
+		DummyBullet = GameObject.Find("Metak11");
 		// The dummy bullet sprite stays hidden until a round is chambered.
-		this.DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
+		DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
 	}
 
 	private void Start()
 	{
 		// OnEnable runs before Start, so rls is already set for the pitch change.
-		p238_reload_script.p238_reloaded = false;
-		p238_reload_script.p238_OnceReloaded = false;
-		this.rls.pitch = 0.85f;
+		p238_reloaded = false;
+		p238_OnceReloaded = false;
+		rls.pitch = 0.85f;
 	}
 
 	public void rel_part_back()
 	{
-		this.rla["p238_reload_part_back"].normalizedTime = 0f;
-		this.rla["p238_reload_part_back"].speed = 1f;
-		this.rla.CrossFade("p238_reload_part_back");
+		rla["p238_reload_part_back"].normalizedTime = 0f;
+		rla["p238_reload_part_back"].speed = 1f;
+		rla.CrossFade("p238_reload_part_back");
 	}
 
 	/// <summary>
@@ -38,14 +38,14 @@ public class p238_reload_script : MonoBehaviour
 	/// </summary>
 	public void rel_part_fwd()
 	{
-		this.rla["p238_reload_part_back"].normalizedTime = 1f;
-		this.rla["p238_reload_part_back"].speed = -1f;
-		this.rla.CrossFade("p238_reload_part_back");
+		rla["p238_reload_part_back"].normalizedTime = 1f;
+		rla["p238_reload_part_back"].speed = -1f;
+		rla.CrossFade("p238_reload_part_back");
 	}
 
 	public void zvuk_repetira()
 	{
-		this.rls.PlayOneShot(this.Gun_Reload_Fwd);
+		rls.PlayOneShot(Gun_Reload_Fwd);
 	}
 
 	/// <summary>
@@ -53,36 +53,36 @@ public class p238_reload_script : MonoBehaviour
 	/// </summary>
 	public void rel_part_backX4()
 	{
-		this.rla["p238_reload_part_back"].normalizedTime = 0f;
-		this.rla["p238_reload_part_back"].speed = 4f;
-		this.rla.CrossFade("p238_reload_part_back");
+		rla["p238_reload_part_back"].normalizedTime = 0f;
+		rla["p238_reload_part_back"].speed = 4f;
+		rla.CrossFade("p238_reload_part_back");
 	}
 
 	private void MetakAnim()
 	{
-		this.MetakEff.GetComponent<ParticleSystem>().Emit(1);
+		MetakEff.GetComponent<ParticleSystem>().Emit(1);
 	}
 
 	private void OnMouseDown()
 	{
-		if (!p238_reload_script.p238_reloaded)
+		if (!p238_reloaded)
 		{
 			shakeRotate.rotateFloat = 0.2f;
 			shakeRotate.rotate = 2f;
 		}
 		// Racking with a round chambered ejects it. The dummy bullet shows, WaitCaure turns it
 		// into a particle, and the count drops by one. The hammer is cocked if it was down.
-		if (p238_reload_script.p238_OnceReloaded && p238_bullets.Bullets >= 1)
+		if (p238_OnceReloaded && p238_bullets.Bullets >= 1)
 		{
-			this.rel_part_back();
-			this.rls.PlayOneShot(this.Gun_Reload_Back);
-			this.DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
-			p238_reload_script.p238_reloaded = true;
-			base.StartCoroutine("WaitCaure");
-			GameObject gameObject = GameObject.Find("p238_gui_bullets");
-			p238_bullets p238_bullets = (p238_bullets)gameObject.GetComponent(typeof(p238_bullets));
-			p238_bullets.dec_bulets_p238();
-			base.StartCoroutine(this.Bullets());
+			rel_part_back();
+			rls.PlayOneShot(Gun_Reload_Back);
+			DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
+			p238_reloaded = true;
+			StartCoroutine("WaitCaure");
+			GameObject gui_bullets = GameObject.Find("p238_gui_bullets");
+			p238_bullets bullets = (p238_bullets)gui_bullets.GetComponent(typeof(p238_bullets));
+			bullets.dec_bulets_p238();
+			StartCoroutine(Bullets());
 			if (!p238_back_trigger.p238_trigger)
 			{
 				GameObject.Find("p238_028_back_trigger").SendMessage("b_trig_back");
@@ -90,23 +90,23 @@ public class p238_reload_script : MonoBehaviour
 			}
 		}
 		// The block above sets p238_reloaded, so this part runs only when no round was ejected.
-		if (!p238_reload_script.p238_reloaded)
+		if (!p238_reloaded)
 		{
-			this.rel_part_back();
+			rel_part_back();
 			if (!p238_back_trigger.p238_trigger)
 			{
 				GameObject.Find("p238_028_back_trigger").SendMessage("b_trig_back");
 				p238_back_trigger.p238_trigger = true;
 			}
-			this.rls.PlayOneShot(this.Gun_Reload_Back);
-			p238_reload_script.p238_reloaded = true;
+			rls.PlayOneShot(Gun_Reload_Back);
+			p238_reloaded = true;
 			// A first round is chambered only while the magazine is inserted.
-			if (!p238_reload_script.p238_OnceReloaded && p238_clip_script.p238_click)
+			if (!p238_OnceReloaded && p238_clip_script.p238_click)
 			{
-				p238_reload_script.p238_reloaded = true;
-				p238_reload_script.p238_OnceReloaded = true;
-				this.rel_part_back();
-				this.rls.PlayOneShot(this.Gun_Reload_Back);
+				p238_reloaded = true;
+				p238_OnceReloaded = true;
+				rel_part_back();
+				rls.PlayOneShot(Gun_Reload_Back);
 				if (!p238_back_trigger.p238_trigger)
 				{
 					GameObject.Find("p238_028_back_trigger").SendMessage("b_trig_back");
@@ -116,19 +116,19 @@ public class p238_reload_script : MonoBehaviour
 		}
 		// The slide returns at once and marks a round chambered. This happens when nothing was
 		// chambered yet and rounds are counted.
-		if (!p238_reload_script.p238_OnceReloaded && p238_bullets.Bullets >= 1 && p238_reload_script.p238_reloaded)
+		if (!p238_OnceReloaded && p238_bullets.Bullets >= 1 && p238_reloaded)
 		{
-			this.rel_part_fwd();
-			this.rls.PlayOneShot(this.Gun_Reload_Fwd);
-			p238_reload_script.p238_reloaded = false;
-			p238_reload_script.p238_OnceReloaded = true;
+			rel_part_fwd();
+			rls.PlayOneShot(Gun_Reload_Fwd);
+			p238_reloaded = false;
+			p238_OnceReloaded = true;
 			if (p238_bullets.Bullets < 1)
 			{
-				this.DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
+				DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
 			}
 			else
 			{
-				this.DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
+				DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
 			}
 		}
 	}
@@ -141,25 +141,25 @@ public class p238_reload_script : MonoBehaviour
 	{
 		shakeRotate.rotateFloat = 0.11f;
 		shakeRotate.rotate = 0f;
-		this.DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
-		if (p238_reload_script.p238_reloaded)
+		DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
+		if (p238_reloaded)
 		{
-			this.rel_part_fwd();
-			this.rls.PlayOneShot(this.Gun_Reload_Fwd);
-			p238_reload_script.p238_reloaded = false;
+			rel_part_fwd();
+			rls.PlayOneShot(Gun_Reload_Fwd);
+			p238_reloaded = false;
 		}
-		if (p238_reload_script.p238_reloaded && p238_bullets.Bullets >= 1)
+		if (p238_reloaded && p238_bullets.Bullets >= 1)
 		{
-			p238_reload_script.p238_reloaded = false;
-			this.rls.PlayOneShot(this.Gun_Reload_Fwd);
+			p238_reloaded = false;
+			rls.PlayOneShot(Gun_Reload_Fwd);
 		}
 		if (p238_bullets.Bullets < 1)
 		{
-			this.DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
+			DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
 		}
 		else
 		{
-			this.DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
+			DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
 		}
 	}
 
@@ -167,29 +167,27 @@ public class p238_reload_script : MonoBehaviour
 	{
 		// The 0.12 s wait lets the slide travel before the round is swapped for the particle.
 		yield return new WaitForSeconds(0.12f);
-		this.DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
-		this.MetakAnim();
+		DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
+		MetakAnim();
 		yield return new WaitForSeconds(0.1f);
-		if (p238_reload_script.p238_OnceReloaded)
+		if (p238_OnceReloaded)
 		{
 			if (p238_bullets.Bullets < 1)
 			{
-				this.DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
+				DummyBullet.GetComponent<SpriteRenderer>().enabled = false;
 			}
 			else
 			{
-				this.DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
+				DummyBullet.GetComponent<SpriteRenderer>().enabled = true;
 			}
 		}
-		yield break;
 	}
 
 	private IEnumerator Bullets()
 	{
 		// The falling sound lags the ejection by 0.9 s.
 		yield return new WaitForSeconds(0.9f);
-		this.rls.PlayOneShot(this.Bullets_falls);
-		yield break;
+		rls.PlayOneShot(Bullets_falls);
 	}
 
 	public static bool p238_reloaded = false;

@@ -45,36 +45,36 @@ public class p238_trigger : MonoBehaviour
 
 	private void Start()
 	{
-		p238_trigger.p238_click = false;
-		this.pressed = false;
-		p238_trigger.P = 0;
+		p238_click = false;
+		pressed = false;
+		P = 0;
 	}
 
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("MasterParent");
-		this.bta = gameObject.GetComponent<Animation>();
-		GameObject gameObject2 = GameObject.Find("p238_028_trigger");
-		this.tgs = gameObject2.GetComponent<AudioSource>();
-		GameObject gameObject3 = GameObject.Find("p238_028_trigger");
-		this.tga = gameObject3.GetComponent<Animation>();
-		this.CauraEff = GameObject.Find("Caure");
-		this.DummyShell = GameObject.Find("Caura11");
-		this.DummyShell.GetComponent<SpriteRenderer>().enabled = false;
+		GameObject master_parent = GameObject.Find("MasterParent");
+		bta = master_parent.GetComponent<Animation>();
+		GameObject t_aud = GameObject.Find("p238_028_trigger");
+		tgs = t_aud.GetComponent<AudioSource>();
+		GameObject t_anim = GameObject.Find("p238_028_trigger");
+		tga = t_anim.GetComponent<Animation>();
+		CauraEff = GameObject.Find("Caure");
+		DummyShell = GameObject.Find("Caura11");
+		DummyShell.GetComponent<SpriteRenderer>().enabled = false;
 	}
 
 	private void OnMouseOver()
 	{
 		// OnMouseOver runs every frame while the pointer is over the collider, so nextFire
 		// throttles the checks.
-		if (Input.GetButton("Fire1") && Time.time > this.nextFire)
+		if (Input.GetButton("Fire1") && Time.time > nextFire)
 		{
-			this.nextFire = Time.time + this.fireRate;
+			nextFire = Time.time + fireRate;
 			// pressed is cleared only in OnMouseUp, so the dry-fire clicks play once per press.
 			// Each failed condition plays Locked on its own, so several clicks can overlap.
-			if (!this.pressed)
+			if (!pressed)
 			{
-				this.pressed = true;
+				pressed = true;
 				// Pulling the trigger with the hammer cocked and the slide forward drops the
 				// hammer.
 				if (p238_back_trigger.p238_trigger && !p238_reload_script.p238_reloaded)
@@ -84,57 +84,57 @@ public class p238_trigger : MonoBehaviour
 				}
 				if (!p238_reload_script.p238_OnceReloaded)
 				{
-					this.trigger_back();
-					this.tgs.PlayOneShot(this.Locked);
+					trigger_back();
+					tgs.PlayOneShot(Locked);
 				}
 				if (p238_lock_script.p238_locked)
 				{
-					this.trigger_back();
-					this.tgs.PlayOneShot(this.Locked);
+					trigger_back();
+					tgs.PlayOneShot(Locked);
 				}
 				if (!p238_clip_script.p238_click)
 				{
-					this.trigger_back();
-					this.tgs.PlayOneShot(this.Locked);
+					trigger_back();
+					tgs.PlayOneShot(Locked);
 				}
 				if (p238_bullets.Bullets == 0)
 				{
-					this.trigger_back();
-					this.tgs.PlayOneShot(this.Locked);
+					trigger_back();
+					tgs.PlayOneShot(Locked);
 				}
 			}
 			if (p238_lock_script.p238_fire || p238_lock_script.p238_locked)
 			{
-				this.Pucaj();
+				Pucaj();
 			}
 		}
 	}
 
 	private void trigger_back()
 	{
-		this.tga["p238_trigger_back"].normalizedTime = 0f;
-		this.tga["p238_trigger_back"].speed = 1.4f;
-		this.tga.CrossFade("p238_trigger_back");
+		tga["p238_trigger_back"].normalizedTime = 0f;
+		tga["p238_trigger_back"].speed = 1.4f;
+		tga.CrossFade("p238_trigger_back");
 	}
 
 	private void trigger_fwd()
 	{
-		this.tga["p238_trigger_back"].normalizedTime = 1f;
-		this.tga["p238_trigger_back"].speed = -1.4f;
-		this.tga.CrossFade("p238_trigger_back");
+		tga["p238_trigger_back"].normalizedTime = 1f;
+		tga["p238_trigger_back"].speed = -1.4f;
+		tga.CrossFade("p238_trigger_back");
 	}
 
 	private void Pucaj()
 	{
-		if (this.opalio_cekaj)
+		if (opalio_cekaj)
 		{
 			return;
 		}
-		this.opalio_cekaj = true;
+		opalio_cekaj = true;
 		// p238_click stays true until the mouse is released, which allows one shot per press.
-		if (!p238_trigger.p238_click && !p238_lock_script.p238_locked && p238_reload_script.p238_OnceReloaded && p238_bullets.Bullets >= 1)
+		if (!p238_click && !p238_lock_script.p238_locked && p238_reload_script.p238_OnceReloaded && p238_bullets.Bullets >= 1)
 		{
-			base.transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+			transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
 			// Any exception from the global effects is ignored so the shot still completes.
 			try
 			{
@@ -143,14 +143,14 @@ public class p238_trigger : MonoBehaviour
 			catch (Exception)
 			{
 			}
-			this.DummyShell.GetComponent<SpriteRenderer>().enabled = true;
-			p238_trigger.P++;
-			this.trigger_back();
-			this.tgs.PlayOneShot(this.GUN_FIRE);
-			p238_trigger.p238_click = true;
-			base.StartCoroutine(this.Shells());
-			base.StartCoroutine("WaitShells");
-			base.StartCoroutine(this.WaitAnim());
+			DummyShell.GetComponent<SpriteRenderer>().enabled = true;
+			P++;
+			trigger_back();
+			tgs.PlayOneShot(GUN_FIRE);
+			p238_click = true;
+			StartCoroutine(Shells());
+			StartCoroutine("WaitShells");
+			StartCoroutine(WaitAnim());
 			GameObject.Find("p238_028_reload_part").SendMessage("rel_part_backX4");
 			GameObject.Find("Metak11").GetComponent<SpriteRenderer>().enabled = false;
 			// On the last round the slide stays locked back unless ammo is unlimited.
@@ -163,11 +163,11 @@ public class p238_trigger : MonoBehaviour
 			GameObject.Find("p238_028_back_trigger").SendMessage("b_trig_fwdX4");
 			GameObject.Find("p238_028_back_trigger").SendMessage("b_trig_back");
 			p238_back_trigger.p238_trigger = true;
-			GameObject gameObject = GameObject.Find("p238_gui_bullets");
-			p238_bullets bullets = (p238_bullets)gameObject.GetComponent(typeof(p238_bullets));
+			GameObject gui_bullets = GameObject.Find("p238_gui_bullets");
+			p238_bullets bullets = (p238_bullets)gui_bullets.GetComponent(typeof(p238_bullets));
 			bullets.dec_bulets_p238();
 		}
-		this.opalio_cekaj = false;
+		opalio_cekaj = false;
 	}
 
 	private void OnMouseUp()
@@ -177,25 +177,25 @@ public class p238_trigger : MonoBehaviour
 		{
 			GameObject.Find("Metak11").GetComponent<SpriteRenderer>().enabled = true;
 		}
-		this.pressed = false;
-		this.trigger_fwd();
-		if (p238_trigger.p238_click)
+		pressed = false;
+		trigger_fwd();
+		if (p238_click)
 		{
-			p238_trigger.p238_click = false;
-			this.trigger_fwd();
+			p238_click = false;
+			trigger_fwd();
 		}
 	}
 
 	private void ShellsAnim()
 	{
-		this.CauraEff.GetComponent<ParticleSystem>().Emit(1);
+		CauraEff.GetComponent<ParticleSystem>().Emit(1);
 	}
 
 	private IEnumerator WaitShells()
 	{
 		yield return new WaitForSeconds(0.033f);
-		this.DummyShell.GetComponent<SpriteRenderer>().enabled = false;
-		this.ShellsAnim();
+		DummyShell.GetComponent<SpriteRenderer>().enabled = false;
+		ShellsAnim();
 		// With no rounds left, the slide is not returned and stays open.
 		if (p238_bullets.Bullets == 0)
 		{
@@ -204,26 +204,23 @@ public class p238_trigger : MonoBehaviour
 		GameObject.Find("p238_028_reload_part").SendMessage("rel_part_fwd");
 		yield return new WaitForSeconds(0.05f);
 		GameObject.Find("p238_028_reload_part").SendMessage("zvuk_repetira");
-		yield break;
 	}
 
 	private IEnumerator WaitAnim()
 	{
-		this.bta["m1911_recoil_back"].normalizedTime = 0f;
-		this.bta["m1911_recoil_back"].speed = 4f;
-		this.bta.Play("m1911_recoil_back");
+		bta["m1911_recoil_back"].normalizedTime = 0f;
+		bta["m1911_recoil_back"].speed = 4f;
+		bta.Play("m1911_recoil_back");
 		yield return new WaitForSeconds(0.07f);
-		this.bta["m1911_recoil_back"].normalizedTime = 1f;
-		this.bta["m1911_recoil_back"].speed = -1.8f;
-		this.bta.Play("m1911_recoil_back");
-		yield break;
+		bta["m1911_recoil_back"].normalizedTime = 1f;
+		bta["m1911_recoil_back"].speed = -1.8f;
+		bta.Play("m1911_recoil_back");
 	}
 
 	private IEnumerator Shells()
 	{
 		// The shell-falling sound lags the shot by 1.1 s.
 		yield return new WaitForSeconds(1.1f);
-		this.tgs.PlayOneShot(this.Shells_falls);
-		yield break;
+		tgs.PlayOneShot(Shells_falls);
 	}
 }
