@@ -1310,7 +1310,7 @@ public class GameModeSelection : MonoBehaviour
 	public void IzAS_OdgledaoVideo(string ima)
 	{
 		int i = 1;
-		unlockWeapon = i == 0 ? false : true;
+		unlockWeapon = i != 0;
 		if(i!=0)
 		{
 			// FindObjectOfType returns null when no active UIScript is loaded, and the Unlock call

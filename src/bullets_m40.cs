@@ -16,11 +16,11 @@ public class bullets_m40 : MonoBehaviour {
 	}
 
 	void Start () {
-		var s_replacement = GameObject.Find("txt_bullets_num");
-		if(s_replacement == null){
+		var txt_bullets = GameObject.Find("txt_bullets_num");
+		if(txt_bullets == null){
 			Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . " );
 		}
-		bullets = s_replacement.GetComponent<bullets_m40>();
+		bullets = txt_bullets.GetComponent<bullets_m40>();
 
 		// Starts empty, so a reload is needed before the first shot.
 		Bullets = 0;

@@ -16,11 +16,11 @@ public class bullets_s556 : MonoBehaviour {
 	}
 
 	void Start () {
-		var s_replacement = GameObject.Find("txt_bullets_num");
-		if(s_replacement == null){
+		var txt_bullets = GameObject.Find("txt_bullets_num");
+		if(txt_bullets == null){
 			Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . " );
 		}
-		bullets = s_replacement.GetComponent<bulletSS>();
+		bullets = txt_bullets.GetComponent<bulletSS>();
 
 		// Starts empty, so a reload is needed before the first shot.
 		Bullets = 0;

@@ -33,16 +33,16 @@ public class clip_script_556 : MonoBehaviour
 		
 		aud.PlayOneShot(clip_in);
 		GameObject ob = GameObject.Find("gui_bullets");
-		bullets_s556 vysh = (bullets_s556)ob.GetComponent(typeof(bullets_s556));
+		bullets_s556 bullets = (bullets_s556)ob.GetComponent(typeof(bullets_s556));
 		// An empty gun gets 30; one chambered round plus a full magazine gives 31. Any other count
 		// is left unchanged.
 		if(bullets_s556.Bullets == 0)
 		{
-			vysh.set_bulets(30);
+			bullets.set_bulets(30);
 		}
 		if(bullets_s556.Bullets == 1)
 		{
-			vysh.set_bulets(31);
+			bullets.set_bulets(31);
 		}
 		}
 		else if (clip == true)
@@ -60,12 +60,12 @@ public class clip_script_556 : MonoBehaviour
 				trigger_script_556.P = 0;
 			}
 			GameObject ob = GameObject.Find("gui_bullets");
-			bullets_s556 vysh = (bullets_s556)ob.GetComponent(typeof(bullets_s556));
-			vysh.set_bulets(0);
+			bullets_s556 bullets = (bullets_s556)ob.GetComponent(typeof(bullets_s556));
+			bullets.set_bulets(0);
 			// A chambered round stays in the gun after ejecting, so the count drops to 1, not 0.
 			if(reload_script_556.OnceReloaded)
 			{
-				vysh.set_bulets (1);
+				bullets.set_bulets (1);
 			}
 		}
 	}

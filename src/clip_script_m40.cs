@@ -28,14 +28,14 @@ public class clip_script_m40 : MonoBehaviour
 						
 			aud.PlayOneShot(clip_in);
 			GameObject ob = GameObject.Find("gui_bullets");
-			bullets_m40 vysh = (bullets_m40)ob.GetComponent(typeof(bullets_m40));
+			bullets_m40 bullets = (bullets_m40)ob.GetComponent(typeof(bullets_m40));
 			if(bullets_m40.Bullets == 0)
 			{
-				vysh.set_bulets(30);
+				bullets.set_bulets(30);
 			}
 			if(bullets_m40.Bullets == 1)
 			{
-				vysh.set_bulets(31);
+				bullets.set_bulets(31);
 			}
 		}
 		else if (clip)
@@ -53,19 +53,19 @@ public class clip_script_m40 : MonoBehaviour
 				trigger_script_m40.P = 0;
 			}
 			GameObject ob1 = GameObject.Find("clip_button");
-			Animation aoa1 = ob1.GetComponent<Animation>();
-			aoa1.Play("clip_button_down");
+			Animation button_anim = ob1.GetComponent<Animation>();
+			button_anim.Play("clip_button_down");
 			// OnMouseUp leaves this clip at speed -1, so time and speed are reset to run the press
 			// forward from the start.
-			aoa1["clip_button_down"].normalizedTime = 0;
-			aoa1["clip_button_down"].speed = 1;
-			aoa1.CrossFade("clip_button_down");
+			button_anim["clip_button_down"].normalizedTime = 0;
+			button_anim["clip_button_down"].speed = 1;
+			button_anim.CrossFade("clip_button_down");
 			GameObject ob = GameObject.Find("gui_bullets");
-			bullets_m40 vysh = (bullets_m40)ob.GetComponent(typeof(bullets_m40));
-			vysh.set_bulets(0);
+			bullets_m40 bullets = (bullets_m40)ob.GetComponent(typeof(bullets_m40));
+			bullets.set_bulets(0);
 			if(reload_script_m40.OnceReloaded)
 			{
-				vysh.set_bulets (1);
+				bullets.set_bulets (1);
 			}
 		}
 	}
@@ -77,11 +77,11 @@ public class clip_script_m40 : MonoBehaviour
 		if(!clip)
 		{
 			GameObject ob1 = GameObject.Find("clip_button");
-			Animation aoa1 = ob1.GetComponent<Animation>();
-			aoa1.Play("clip_button_down");
-			aoa1["clip_button_down"].normalizedTime = 1;
-			aoa1["clip_button_down"].speed = -1;
-			aoa1.CrossFade("clip_button_down");
+			Animation button_anim = ob1.GetComponent<Animation>();
+			button_anim.Play("clip_button_down");
+			button_anim["clip_button_down"].normalizedTime = 1;
+			button_anim["clip_button_down"].speed = -1;
+			button_anim.CrossFade("clip_button_down");
 		}
 	}
 	

@@ -18,10 +18,10 @@ public class p238_lock_script : MonoBehaviour {
 
     void OnEnable()
     {		
-        GameObject A = GameObject.Find("p238_028_lock");
-        rla			= A.GetComponent<Animation>();
-        GameObject A2 = GameObject.Find("p238_028_lock");
-        sr2			= A2.GetComponent<AudioSource>();
+        GameObject go = GameObject.Find("p238_028_lock");
+        rla			= go.GetComponent<Animation>();
+        GameObject go2 = GameObject.Find("p238_028_lock");
+        sr2			= go2.GetComponent<AudioSource>();
     }
 
     void P238_lock_on()

@@ -75,8 +75,8 @@ public class reload_script_556 : MonoBehaviour {
 			StartCoroutine("WaitCaure");
 			StartCoroutine(Bullets_Fall());
 			GameObject ob = GameObject.Find("gui_bullets");
-			bullets_s556 vysh = (bullets_s556)ob.GetComponent(typeof(bullets_s556));
-			vysh.dec_bulets(); 
+			bullets_s556 bullets = (bullets_s556)ob.GetComponent(typeof(bullets_s556));
+			bullets.dec_bulets(); 
 		}
 		else if (reloaded == false && OnceReloaded == false)
 		{

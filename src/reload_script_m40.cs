@@ -85,9 +85,9 @@ public class reload_script_m40 : MonoBehaviour {
 			StartCoroutine ("WaitCaure");
 			StartCoroutine (Bullets_Fall ());
 			
-			GameObject spasObject = GameObject.Find("gui_bullets");
-			bullets_m40 spas = (bullets_m40)spasObject.GetComponent(typeof(bullets_m40));
-			spas.dec_bulets();
+			GameObject gui_bullets = GameObject.Find("gui_bullets");
+			bullets_m40 bullets = (bullets_m40)gui_bullets.GetComponent(typeof(bullets_m40));
+			bullets.dec_bulets();
 		}
 		// The very first pull only cocks, with no ejection and no change to the count.
 		if (!reloaded && !OnceReloaded) {

@@ -79,9 +79,9 @@ public class reload_script_tomp : MonoBehaviour {
 			StartCoroutine ("WaitCaure");
 			StartCoroutine (Bullets_Fall ());
 			
-			GameObject spasObject = GameObject.Find("gui_bullets");
-			bulletStomp spas = (bulletStomp)spasObject.GetComponent(typeof(bulletStomp));
-			spas.dec_bulets();
+			GameObject gui_bullets = GameObject.Find("gui_bullets");
+			bulletStomp bullets = (bulletStomp)gui_bullets.GetComponent(typeof(bulletStomp));
+			bullets.dec_bulets();
 		}
 		if (!reloaded && !OnceReloaded) {
 			rel_part_back();

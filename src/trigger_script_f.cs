@@ -296,8 +296,8 @@ public class trigger_script_f : MonoBehaviour {
     IEnumerator Search()
     {
         yield return new WaitForSeconds(0.5f);
-        GameObject player_go = GameObject.Find("bullet(Clone)");
-        if (player_go == null)
+        GameObject bullet_go = GameObject.Find("bullet(Clone)");
+        if (bullet_go == null)
         {
 
 

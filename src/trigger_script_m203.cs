@@ -73,7 +73,7 @@ public class trigger_script_m203 : MonoBehaviour {
         }
 
         GameObject t_anim = GameObject.Find("trigger");
-        grenade = t_anim.GetComponent<Animation>();
+        trigger_anim = t_anim.GetComponent<Animation>();
 
         GameObject t_aud = GameObject.Find("trigger");
         grs = t_aud.GetComponent<AudioSource>();
@@ -135,9 +135,9 @@ public class trigger_script_m203 : MonoBehaviour {
 
                 pressed = true;
 
-                grenade["trigger_back"].normalizedTime = 0;
-                grenade["trigger_back"].speed = 1;
-                grenade.CrossFade("trigger_back");
+                trigger_anim["trigger_back"].normalizedTime = 0;
+                trigger_anim["trigger_back"].speed = 1;
+                trigger_anim.CrossFade("trigger_back");
 
                 // Each failed condition adds its own Locked click, so one press may play up to
                 // three clicks; in unlimited mode only an open tube stops the shot.
@@ -221,7 +221,7 @@ public class trigger_script_m203 : MonoBehaviour {
 
 
 
-            P += 1; ;
+            P += 1;
 
             if (main_init._unlimitAmmo == false)
             {
@@ -263,8 +263,8 @@ public class trigger_script_m203 : MonoBehaviour {
 
         yield return new WaitForSeconds(1.5f);
 
-        GameObject player_go = GameObject.Find("granade(Clone)");
-        if (player_go == null)
+        GameObject granade_go = GameObject.Find("granade(Clone)");
+        if (granade_go == null)
         {
 
 
@@ -332,8 +332,8 @@ public class trigger_script_m203 : MonoBehaviour {
         yield return new WaitForSeconds(1.5f);
 
         grs.clip = Grenade_Explode;
-        audsrc = Random.Range(0.8f, 1.2f);
-        grs.pitch = audsrc;
+        explodePitch = Random.Range(0.8f, 1.2f);
+        grs.pitch = explodePitch;
         grs.Play();
 
 
@@ -341,14 +341,14 @@ public class trigger_script_m203 : MonoBehaviour {
 
     }
 
-    private Animation grenade;
+    private Animation trigger_anim;
     private AudioSource grs;
 
 
     GameObject hg_go;
     Animation bta;
 
-    float audsrc;
+    float explodePitch;
 
 
     /// <summary>
@@ -359,11 +359,11 @@ public class trigger_script_m203 : MonoBehaviour {
     {
 
         GameObject trigger = GameObject.Find("trigger");
-        Animation granadeAnim = trigger.GetComponent<Animation>();
+        Animation anim = trigger.GetComponent<Animation>();
 
-        granadeAnim["trigger_back"].normalizedTime = 1f;
-        granadeAnim["trigger_back"].speed = -1;
-        granadeAnim.CrossFade("trigger_back");
+        anim["trigger_back"].normalizedTime = 1f;
+        anim["trigger_back"].speed = -1;
+        anim.CrossFade("trigger_back");
 
 
         pressed = false;

@@ -15,9 +15,9 @@ public class trigger_script_m40 : MonoBehaviour
 	public AudioClip GunShot;
 	public AudioClip Shells_falls;
 	public AudioClip Locked;
-	private GameObject m16_go3;
-	private GameObject m16_go2;
-	private GameObject m16_go;
+	private GameObject trigger_aud_go;
+	private GameObject trigger_anim_go;
+	private GameObject rel_panel_go;
 	private Animation anim;
 	private AudioSource aud;
 	public static bool trig_clicked = false;
@@ -43,13 +43,13 @@ public class trigger_script_m40 : MonoBehaviour
 		
 		
 		
-		m16_go = GameObject.Find("rel_panel");
-		anim2 = m16_go.GetComponent<Animation>();   
+		rel_panel_go = GameObject.Find("rel_panel");
+		anim2 = rel_panel_go.GetComponent<Animation>();   
 		
-		m16_go2 = GameObject.Find("trigger");
-		anim = m16_go2.GetComponent<Animation>();   
-		m16_go3 = GameObject.Find("trigger");
-		aud = m16_go3.GetComponent<AudioSource>();
+		trigger_anim_go = GameObject.Find("trigger");
+		anim = trigger_anim_go.GetComponent<Animation>();   
+		trigger_aud_go = GameObject.Find("trigger");
+		aud = trigger_aud_go.GetComponent<AudioSource>();
 		CauraEff = GameObject.Find ("Caure");
 		DummyShell = GameObject.Find ("Caura11");
 		DummyShell.GetComponent<SpriteRenderer>().enabled = false;

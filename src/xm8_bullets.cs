@@ -20,12 +20,12 @@ public class xm8_bullets : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject gun = GameObject.Find("txt_bullets_num");
-        if (gun == null)
+        GameObject txt_bullets = GameObject.Find("txt_bullets_num");
+        if (txt_bullets == null)
         {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        bullets_xm8 = (xm8_bullets)gun.GetComponent(typeof(xm8_bullets));
+        bullets_xm8 = (xm8_bullets)txt_bullets.GetComponent(typeof(xm8_bullets));
 
         Bullets_XM8 =0;
     }

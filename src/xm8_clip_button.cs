@@ -46,15 +46,15 @@ public class xm8_clip_button : MonoBehaviour
 				xm8_trigger.P = 0;
 			}
 
-            GameObject gun = GameObject.Find("xm8_gui_bullets");
-            xm8_bullets gun_xm8_bullets = (xm8_bullets)gun.GetComponent(typeof(xm8_bullets));
+            GameObject gui_bullets = GameObject.Find("xm8_gui_bullets");
+            xm8_bullets bullets = (xm8_bullets)gui_bullets.GetComponent(typeof(xm8_bullets));
 
             // Removing the magazine empties the count. If the gun was cocked, one chambered round
             // stays as 1.
-            gun_xm8_bullets.set_bulets_xm8(0);
+            bullets.set_bulets_xm8(0);
             if (xm8_reload_script.xm8_OnceReloaded == true)
             {
-                gun_xm8_bullets.set_bulets_xm8(1);
+                bullets.set_bulets_xm8(1);
             }
         }
         else
@@ -67,18 +67,18 @@ public class xm8_clip_button : MonoBehaviour
 
                 StartCoroutine("Shake");
 
-                GameObject gun = GameObject.Find("xm8_gui_bullets");
-                xm8_bullets gun_xm8_bullets = (xm8_bullets)gun.GetComponent(typeof(xm8_bullets));
+                GameObject gui_bullets = GameObject.Find("xm8_gui_bullets");
+                xm8_bullets bullets = (xm8_bullets)gui_bullets.GetComponent(typeof(xm8_bullets));
 
                 // Inserting gives 30, or 31 when a chambered round remains. Any other count is
                 // left unchanged.
                 if (xm8_bullets.Bullets_XM8 == 0)
                 {
-                    gun_xm8_bullets.set_bulets_xm8(30);
+                    bullets.set_bulets_xm8(30);
                 }
                 if (xm8_bullets.Bullets_XM8 == 1)
                 {
-                    gun_xm8_bullets.set_bulets_xm8(31);
+                    bullets.set_bulets_xm8(31);
                 }
             }
         }

@@ -93,10 +93,10 @@ public class xm8_reload_script : MonoBehaviour
             StartCoroutine("WaitCaure");
             StartCoroutine(Bullets_Fall());
 
-            GameObject gun = GameObject.Find("xm8_gui_bullets");
-            xm8_bullets gun_xm8_bullets = (xm8_bullets)gun.GetComponent(typeof(xm8_bullets));
+            GameObject gui_bullets = GameObject.Find("xm8_gui_bullets");
+            xm8_bullets bullets = (xm8_bullets)gui_bullets.GetComponent(typeof(xm8_bullets));
 
-            gun_xm8_bullets.dec_bulets_xm8();
+            bullets.dec_bulets_xm8();
         }
 
         if (xm8_reloaded == false && xm8_OnceReloaded == false)

@@ -47,11 +47,11 @@ public class xm8_trigger : MonoBehaviour {
 		hg_go = GameObject.Find("MasterParent");
 		bta = hg_go.GetComponent<Animation>();
 		
-		GameObject C		= GameObject.Find ("xm8_027_trigger");
-		GameObject C2		= GameObject.Find ("xm8_027_trigger");
+		GameObject t_anim	= GameObject.Find ("xm8_027_trigger");
+		GameObject t_aud	= GameObject.Find ("xm8_027_trigger");
 		
-		sr2	     			= C2.GetComponent<AudioSource>();
-		tga 				= C.GetComponent<Animation> ();
+		sr2	     			= t_aud.GetComponent<AudioSource>();
+		tga 				= t_anim.GetComponent<Animation> ();
 		
 		CauraEff = GameObject.Find("Caure");
 		Metak11 = GameObject.Find("Metak11");
@@ -164,11 +164,11 @@ public class xm8_trigger : MonoBehaviour {
 			
 			GameObject.Find("xm8_027_reload_part").SendMessage("rel_part_backX4");
 			
-			GameObject hg = GameObject.Find("xm8_gui_bullets");
-			xm8_bullets hg_go = (xm8_bullets)hg.GetComponent(typeof(xm8_bullets));
+			GameObject gui_bullets = GameObject.Find("xm8_gui_bullets");
+			xm8_bullets bullets = (xm8_bullets)gui_bullets.GetComponent(typeof(xm8_bullets));
 			// The count is decremented last, so the checks above see the count from before the
 			// shot.
-			hg_go.dec_bulets_xm8();
+			bullets.dec_bulets_xm8();
 		}
 		
 		if(!pressed){
