@@ -151,11 +151,7 @@ public class trigger_script_f : MonoBehaviour {
     void Pucaj()
     {
 
-        if (opalio_cekaj == false)
-        {
-
-        }
-        else
+        if (opalio_cekaj)
         {
             return;
         }
@@ -210,7 +206,6 @@ public class trigger_script_f : MonoBehaviour {
         }
         catch(System.Exception)
         {
-            ;
         }
         
         ParticleSystem p2 = transform.parent.transform.Find("eff_pucaj_2").GetComponent<ParticleSystem>();

@@ -191,11 +191,7 @@ public class trigger_script_m203 : MonoBehaviour {
 
 
 
-        if (opalio_cekaj == false)
-        {
-
-        }
-        else
+        if (opalio_cekaj)
         {
             return;
         }
